@@ -6,10 +6,10 @@ using System.Windows.Forms;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Collections;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS.Objects;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
 using System.Text;
-using Belveza.Runtime.InteropServices.MAPI;
+using Sysworx.Runtime.InteropServices.MAPI;
 using ECMCommander.Controls;
 using DevExpress.XtraEditors;
 using ECMCommander.Interfaces;
@@ -79,7 +79,7 @@ namespace ECMCommander.UI
         protected DateTime? m_lastDragTime = null;
 
 		private List<ConnectionProfile> m_multiProfiles = null;
-		private Func<ConnectionProfile, Belveza.Runtime.Wrappers.ELOIndexServerBS.IELOIXWrapper> m_connectProfileCallback = null;
+		private Func<ConnectionProfile, Sysworx.Runtime.Wrappers.ELOIndexServerBS.IELOIXWrapper> m_connectProfileCallback = null;
 
 		private TreeViewMS tvExplorer;
 		private ContextMenuStrip cmTreeView;
@@ -1431,7 +1431,7 @@ namespace ECMCommander.UI
 		}
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public Func<ConnectionProfile, Belveza.Runtime.Wrappers.ELOIndexServerBS.IELOIXWrapper> ConnectProfileCallback
+		public Func<ConnectionProfile, Sysworx.Runtime.Wrappers.ELOIndexServerBS.IELOIXWrapper> ConnectProfileCallback
 		{
 			get { return m_connectProfileCallback; }
 			set { m_connectProfileCallback = value; }

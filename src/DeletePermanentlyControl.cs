@@ -2,9 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using Belveza.Forms;
-using Belveza.Forms.Attributes;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS;
+using Sysworx.Forms;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 using ECMCommander.Interfaces;
 
 namespace ECMCommander.UI

@@ -6,7 +6,7 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 
 using EloixClient.IndexServer;
 using ECMCommander.Interfaces;
@@ -81,9 +81,9 @@ namespace ECMCommander.UI
                     var sord = (Sord)o;
                     maskName = sord.maskName.ToLower();
                 }
-                else if (o is Belveza.Runtime.Wrappers.ELOIndexServerBS.Objects.ELORepositoryNode)
+                else if (o is Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects.ELORepositoryNode)
                 {
-                    var node = (Belveza.Runtime.Wrappers.ELOIndexServerBS.Objects.ELORepositoryNode)o;
+                    var node = (Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects.ELORepositoryNode)o;
                     maskName = node.MaskName;
                 }
 
@@ -96,7 +96,7 @@ namespace ECMCommander.UI
                     var mask = AppEngine.IXWrapperInterface.MaskCache[maskName];
                     if (mask != null)
                     {
-                        foreach (Belveza.Runtime.Wrappers.ELOIndexServerBS.Objects.ELODocMaskLine line in mask.Lines)
+                        foreach (Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects.ELODocMaskLine line in mask.Lines)
                         {
                             if (line.Important)
                             {
@@ -112,7 +112,7 @@ namespace ECMCommander.UI
             }
         }
 
-        public void SetFindInfo(ELOFindOptions fo, Belveza.Runtime.Wrappers.ELOIndexServerBS.IELOIXWrapper ixWrapper)
+        public void SetFindInfo(ELOFindOptions fo, Sysworx.Runtime.Wrappers.ELOIndexServerBS.IELOIXWrapper ixWrapper)
         {
             // Closes the previous server-side search before a new one, so only one result set is
             // held open per control.
@@ -198,7 +198,7 @@ namespace ECMCommander.UI
                     {
                         retVal = ((Sord)row).guid;
                     }
-                    else retVal = ((Belveza.Runtime.Wrappers.ELOIndexServerBS.Objects.ELORepositoryNode)row).GUID;
+                    else retVal = ((Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects.ELORepositoryNode)row).GUID;
                 }
                 return retVal;
             }

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using ECMCommander.Interfaces.AppEngine;
+using ECMCommander.Interfaces;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 
 namespace ECMCommander.UI
@@ -28,9 +28,9 @@ namespace ECMCommander.UI
 				// A leading "!" means the document versions are listed and the first is used;
 				// otherwise only the work version is read.
 				if (docId.StartsWith("!"))
-					docVersions = IXWrapperInterface.GetDocumentVersions(null, docId.Substring(1));
+					docVersions = AppEngine.IXWrapperInterface.GetDocumentVersions(null, docId.Substring(1));
 				else
-					docVersions = new Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects.ELODocVersion[] {IXWrapperInterface.GetDocumentWorkVersion(docId)};
+					docVersions = new Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects.ELODocVersion[] {AppEngine.IXWrapperInterface.GetDocumentWorkVersion(docId)};
 
 				// If no version is found, cacheFileName keeps the caller's value and nothing is
 				// downloaded.
@@ -53,7 +53,7 @@ namespace ECMCommander.UI
 						// build file name for cache
 						cacheFileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(cacheFileName), System.IO.Path.GetFileNameWithoutExtension(cacheFileName));
 						// request download
-						IXWrapperInterface.DownloadDocument(docId, ref cacheFileName, status);
+						AppEngine.IXWrapperInterface.DownloadDocument(docId, ref cacheFileName, status);
 					}
 				}
 			}

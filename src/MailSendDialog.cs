@@ -13,12 +13,12 @@ using DevExpress.XtraEditors;
 using ECMCommander.Configuration;
 using ECMCommander.Interfaces;
 using Microsoft.Win32;
-using Belveza.Runtime.InteropServices.MAPI;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS.Helpers;
+using Sysworx.Runtime.InteropServices.MAPI;
 using Object = System.Object;
 
 using DevExpress.XtraTab;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS.Objects;
+using DevExpress.XtraGrid.Views.Base;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
 using System.Reflection;
 
 

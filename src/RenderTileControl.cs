@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors;
-using Sysworx.Runtime.Wrappers.ECM;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
 using Sysworx.Runtime.Wrappers.ECM.Flows;
@@ -14,7 +13,6 @@ using DevExpress.Utils.Svg;
 
     using ECMCommander.Interfaces;
 using DevExpress.Utils;
-using DevExpress.LookAndFeel;
 
 namespace ECMCommander.UI
 {
@@ -112,7 +110,7 @@ namespace ECMCommander.UI
         // load data ->
         if (AppEngine.IXWrapperInterface is ELOIXWrapper) {
           // is instanceof (ELOIXWrapper)!
-          var myWrapper = (ELOIXWrapper)AppEngine.IXWrapper;
+          var myWrapper = (ELOIXWrapper)AppEngine.IXWrapperInterface;
           // Any failure while loading is swallowed; the lists keep whatever was assigned before
           // the throw, so tiles may show with no icons or translations, or not at all.
           try {

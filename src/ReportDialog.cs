@@ -8,7 +8,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using EloixClient.IndexServer;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 using System;
 using System.ComponentModel;
 using System.Drawing;

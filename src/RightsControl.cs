@@ -1,4 +1,3 @@
-using DevExpress.Data.Filtering;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
@@ -6,11 +5,9 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using ECMCommander.Interfaces;
-using ECMCommander.UI.Users;
 using EloixClient.IndexServer;
-using Belveza.Forms.Attributes;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS.Objects;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

@@ -21,7 +21,6 @@ using esearch = EloixClient.IndexServer.esearch;
 using query = EloixClient.IndexServer.esearch.query;
 
 using ECMCommander.Interfaces;
-using Sysworx.Runtime.Wrappers.ECM;
 
 namespace ECMCommander.UI
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
-using ECMCommander.Interfaces.AppEngine;
+using ECMCommander.Interfaces;
 
 namespace ECMCommander.UI {
     public partial class UserSelectControl : UserControl {

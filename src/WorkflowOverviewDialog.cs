@@ -1,7 +1,7 @@
 using ECMCommander.Interfaces;
 using EloixClient.IndexServer;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS;
-using Belveza.Runtime.Wrappers.ELOIndexServerBS.Objects;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
 using System;
 using System.Windows.Forms;
 
