@@ -723,10 +723,10 @@ namespace ECMCommander.UI
 
                     File.WriteAllBytes(filename, ms[i].ToArray());
 
-                    if (types == ObjectTypes.Msg)
+                    if (types == ObjectTypes.EML)
                     {
                     }
-                    else if (types == ObjectTypes.EML)
+                    else if (types == ObjectTypes.Msg)
                     {
                         string destFilename = Path.Combine(Path.GetDirectoryName(filename),
                             Path.GetFileNameWithoutExtension(filename) + ".eml");

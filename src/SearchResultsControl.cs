@@ -156,6 +156,7 @@ namespace ECMCommander.UI
             // never has an empty scope.
             if (searchInValue == (ESearchSearchIn)0)
                 searchInValue = ESearchSearchIn.Filename;
+            es_find.SearchIn = searchInValue;
 
             foreach (Control c in panelFilters.Controls)
             {

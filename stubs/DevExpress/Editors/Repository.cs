@@ -14,6 +14,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItem()
         {
             AutoHeight = true;
+            DisplayFormat = new DevExpress.Utils.FormatInfo();
         }
 
         /// <summary>Raised when a setting changes, so editors using this item can apply it.</summary>
@@ -21,6 +22,7 @@ namespace DevExpress.XtraEditors.Repository
 
         public string Name { get; set; }
         public bool AutoHeight { get; set; }
+        public DevExpress.Utils.FormatInfo DisplayFormat { get; private set; }
         public bool ReadOnly { get { return m_ReadOnly; } set { m_ReadOnly = value; OnPropertiesChanged(); } }
 
         /// <summary>Gives a plain WinForms editor control for hosting in a bar or grid.</summary>

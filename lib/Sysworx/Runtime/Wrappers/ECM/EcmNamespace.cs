@@ -1,7 +1,0 @@
-namespace Sysworx.Runtime.Wrappers.ECM
-{
-    /// <summary>Marks the namespace that holds the ECM add-ons (see .Flows).</summary>
-    public static class EcmNamespace
-    {
-    }
-}
