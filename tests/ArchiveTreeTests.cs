@@ -1,0 +1,405 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using ECMCommander.Configuration;
+using ECMCommander.Controls;
+using ECMCommander.Interfaces;
+using ECMCommander.UI;
+using EloixClient.IndexServer;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
+using Xunit;
+
+namespace Tests
+{
+	public class ArchiveTreeTests : IDisposable
+	{
+		private static readonly string D = ELOIXWrapper.ELODelimiter;
+		private readonly Form m_host = new Form { Width = 600, Height = 800 };
+		private ArchiveTree m_tree;
+		private TreeViewMS m_tv;
+
+		public ArchiveTreeTests()
+		{
+			Session.Login();
+		}
+
+		public void Dispose()
+		{
+			m_host.Dispose();
+		}
+
+		private void ShowTree(Action<ArchiveTree> setup = null)
+		{
+			m_tree = new ArchiveTree { Dock = DockStyle.Fill };
+			setup?.Invoke(m_tree);
+			m_tree.ColorList = AppEngine.IXWrapperInterface.GetColorList();
+			m_tree.ImageList = AppEngine.TreeViewImages;
+			m_host.Controls.Add(m_tree);
+			m_host.Show();
+			m_tv = Session.FindAll<TreeViewMS>(m_tree).Single();
+		}
+
+		/// <summary>Opens the path of ids below the root and gives the node of the last one.</summary>
+		private TreeNode Open(params int[] ids)
+		{
+			m_tree.GotoPath(D + string.Join(D, ids), false);
+			return m_tv.SelectedNode;
+		}
+
+		private static TreeNode Child(TreeNode parent, int id)
+		{
+			parent.Expand();
+			return parent.Nodes.Cast<TreeNode>().Single(n => ((ELORepositoryNode)n.Tag).ID == id);
+		}
+
+		private static Sord Server(int id)
+		{
+			return ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer.checkoutSord(id.ToString(), SordC.mbAll);
+		}
+
+		private static List<int> ServerChildren(int id)
+		{
+			return AppEngine.IXWrapperInterface.CollectChildList(id.ToString(), "", true, true).Cast<ELORepositoryNode>()
+				.Where(n => n.Status == 0).Select(n => n.ID).ToList();
+		}
+
+		private static void AnswerMessageBox(string answer)
+		{
+			Session.Answer(f => f.Text == "Löschen", f =>
+			{
+				Button b = Session.FindAll<Button>(f).First(x => x.Text.Replace("&", "") == answer);
+				b.PerformClick();
+			});
+		}
+
+		private static DragEventArgs Drag(IDataObject data, DragDropEffects effect)
+		{
+			return new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, effect);
+		}
+
+		[Fact]
+		public void BrowsingShowsTheRootAndLoadsChildrenOnExpand()
+		{
+			ShowTree();
+			TreeNode root = m_tv.Nodes.Cast<TreeNode>().Single();
+			Assert.Equal("Musterarchiv", root.Text);
+			Assert.Equal(new[] { "Kunden", "Projekte", "Verwaltung" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+			TreeNode rechnungen = Open(10, 11, 12);
+			Assert.Equal(D + "Kunden" + D + "Musterbau GmbH" + D + "Rechnungen", m_tree.ArcPath);
+			Assert.Equal(11, m_tree.GetParentID());
+			rechnungen.Expand();
+			Assert.Contains("Rechnung 2024-0815", rechnungen.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+			rechnungen.Collapse();
+			Assert.Equal(new[] { "loading..." }, rechnungen.Nodes.Cast<TreeNode>().Select(n => n.Text));
+			rechnungen.Expand();
+			Assert.Equal(2, rechnungen.Nodes.Count);
+
+			m_tree.GotoId("17");
+			Assert.Equal("Angebot Wartung", m_tree.SelectedNode.ShortName);
+			Assert.Equal(ExplorerActions.Open, m_tree.SupportedActions & (ExplorerActions.Open | ExplorerActions.NewFolder));
+		}
+
+		[Fact]
+		public void LabelsMarkReferencesLocksAndDeletedEntries()
+		{
+			ShowTree();
+			Assert.Equal("[L] Rechnung 2024-0815", Child(Open(30, 33), 13).Text);
+			Assert.Equal("[Clara Vogt] Rechnung 2024-0901", Child(Open(10, 11, 12), 14).Text);
+			Assert.Equal("Altkunde Schulz KG [gelöscht]", Child(Open(10), 26).Text);
+		}
+
+		[Fact]
+		public void FoldersComeFirstAndIconsFollowTypeReferenceAndChildren()
+		{
+			ShowTree();
+			TreeNode buchhaltung = Open(30, 33);
+			buchhaltung.Expand();
+			Assert.Equal("Type256_0", Child(buchhaltung, 34).ImageKey);
+			Assert.Equal("Type256_1", Child(buchhaltung, 13).ImageKey);
+			TreeNode projekte = Open(40);
+			projekte.Expand();
+			Assert.Equal("Type2_0", Child(projekte, 41).ImageKey);
+			Assert.Equal("Type2_1", Child(projekte, 44).ImageKey);
+		}
+
+		[Fact]
+		public void FilterMaskHidesOtherDocumentsButKeepsFolders()
+		{
+			ShowTree(t => t.FilterMask = 4);
+			TreeNode musterbau = Open(10, 11);
+			musterbau.Expand();
+			Assert.Equal(new[] { "Korrespondenz", "Rechnungen", "Verträge" }, musterbau.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(s => s));
+			TreeNode korrespondenz = Open(10, 11, 15);
+			korrespondenz.Expand();
+			Assert.Equal(new[] { 16, 17 }, korrespondenz.Nodes.Cast<TreeNode>().Select(n => ((ELORepositoryNode)n.Tag).ID).OrderBy(i => i));
+		}
+	
+		[Fact]
+		public void NewFolderAsksForTheNameAndCreatesItOnTheServer()
+		{
+			ShowTree();
+			TreeNode vorlagen = Open(30, 35);
+			vorlagen.Expand();
+			Session.Answer(f => f is FormPrompt, f =>
+			{
+				Session.FindAll<TextBox>(f).Single().Text = "Neue Vorlagen";
+				Session.Click(f, "OK");
+			});
+			m_tree.NewFolder();
+
+			ELORepositoryNode created = m_tree.SelectedNode;
+			Assert.Equal("Neue Vorlagen", created.ShortName);
+			Sord stored = Server(created.ID);
+			Assert.Equal(35, stored.parentId);
+			Assert.Equal(1, stored.mask);
+		}
+
+		[Fact]
+		public void RenameWritesTheEditedLabel()
+		{
+			ShowTree();
+			TreeNode node = Child(Open(40, 41), 42);
+			m_tv.SelectedNode = node;
+			m_tree.Rename();
+			TextBox editor = Session.FindAll<TextBox>(m_tv).FirstOrDefault(t => t.Visible);
+			editor.Text = "Bauzeitenplan 2025";
+			node.EndEdit(false);
+			Assert.Equal("Bauzeitenplan 2025", Server(42).name);
+		}
+
+		[Theory]
+		[InlineData(33, 13, false)]
+		[InlineData(12, 13, true)]
+		public void DeleteRemovesAReferenceOnlyOrMarksTheObjectDeleted(int parent, int id, bool deleted)
+		{
+			ShowTree();
+			TreeNode parentNode = parent == 33 ? Open(30, 33) : Open(10, 11, 12);
+			m_tv.SelectedNode = Child(parentNode, id);
+			AnswerMessageBox("Yes");
+			m_tree.Delete();
+
+			Assert.DoesNotContain(parentNode.Nodes.Cast<TreeNode>(), n => ((ELORepositoryNode)n.Tag).ID == id);
+			Assert.Equal(deleted, Server(id).deleted);
+			Assert.DoesNotContain(id, ServerChildren(parent));
+			Assert.Equal(12, Server(id).parentId);
+		}
+
+		[Fact]
+		public void PropertiesOpenTheHostsKeywordingFormWithTheNode()
+		{
+			RecordingFormProvider provider = new RecordingFormProvider();
+			AppEngine.KeywordingFormProvider = provider;
+			try
+			{
+				ShowTree();
+				m_tree.GotoId("20");
+				m_tree.EditElement();
+				Assert.True(provider.Form.Shown);
+				Assert.Equal("Rahmenvertrag Wartung", ((ELORepositoryNode)provider.Form.DataSource).ShortName);
+			}
+			finally
+			{
+				AppEngine.KeywordingFormProvider = null;
+			}
+		}
+
+		private class RecordingFormProvider : IKeywordingFormProvider
+		{
+			public RecordingForm Form;
+
+			public IKeywordingForm GetInstance()
+			{
+				return Form = new RecordingForm();
+			}
+		}
+
+		private class RecordingForm : IKeywordingForm
+		{
+			public bool Shown;
+			public object DataSource { get; set; }
+			public void Show() { Shown = true; }
+		}
+	
+		[Theory]
+		[InlineData(DragDropEffects.Move)]
+		[InlineData(DragDropEffects.Copy)]
+		public void DroppingANodeMovesItOrAddsAReference(DragDropEffects effect)
+		{
+			ShowTree();
+			TreeNode dragged = Child(Open(10, 11, 15), 18);
+			TreeNode target = Open(30, 35);
+			target.Expand();
+			m_tree.HandleDragDrop(target, Drag(new DataObject(dragged), effect));
+
+			bool move = effect == DragDropEffects.Move;
+			Assert.Equal(move ? 35 : 15, Server(18).parentId);
+			Assert.Contains(18, ServerChildren(35));
+			Assert.Equal(!move, ServerChildren(15).Contains(18));
+			Assert.Contains(target.Nodes.Cast<TreeNode>(), n => ((ELORepositoryNode)n.Tag).ID == 18);
+		}
+
+		[Theory]
+		[InlineData(12, DragDropEffects.None)]
+		[InlineData(21, DragDropEffects.Move)]
+		public void DraggingAFolderOverItsOwnDescendantIsRefused(int over, DragDropEffects expected)
+		{
+			ShowTree();
+			TreeNode kunden = Open(10);
+			kunden.Expand();
+			TreeNode dragged = Child(kunden, 11);
+			TreeNode target = over == 12 ? Child(dragged, 12) : Child(kunden, 21);
+			m_tv.SelectedNode = dragged;
+			System.Drawing.Point p = m_tv.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + 2));
+			DragEventArgs e = new DragEventArgs(new DataObject(dragged), 1, p.X, p.Y, DragDropEffects.All, DragDropEffects.None);
+			typeof(Control).GetMethod("OnDragOver", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(m_tv, new object[] { e });
+			Assert.Equal(expected, e.Effect);
+		}
+
+		[Fact]
+		public void DroppedFilesAndDragObjectsAreArchivedBelowTheTarget()
+		{
+			ShowTree();
+			TreeNode target = Open(30, 35);
+			target.Expand();
+			string file = Path.Combine(Path.GetTempPath(), "Angebotsvorlage.txt");
+			File.WriteAllText(file, "Vorlage");
+			try
+			{
+				m_tree.HandleDragDrop(target, Drag(new DataObject(DataFormats.FileDrop, new[] { file }), DragDropEffects.Copy));
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+			DragObject[] objects = { new DragObject { Name = "Notiz.txt", Content = Encoding.UTF8.GetBytes("Inhalt") } };
+			m_tree.HandleDragDrop(target, Drag(new DataObject(objects), DragDropEffects.Copy));
+
+			List<string> names = ServerChildren(35).Select(id => Server(id).name).ToList();
+			Assert.Contains("Angebotsvorlage", names);
+			Assert.Contains("Notiz", names);
+			Assert.Contains(target.Nodes.Cast<TreeNode>(), n => n.Text == "Notiz");
+		}
+
+		[Theory]
+		[InlineData(true, "eml")]
+		[InlineData(false, "msg")]
+		public void AMailFromAMailClientIsArchivedAsMsgOrConvertedToEml(bool convert, string ext)
+		{
+			ShowTree(t => t.ConvertMSGToEML = convert);
+			IXServicePortIFAuth ix = ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer;
+			DocVersion version = ix.checkoutDoc("16").docs[0];
+			byte[] msg = ix.readDocumentContent(version.id, 0, (int)version.size);
+			TreeNode target = Open(40, 41);
+			target.Expand();
+			m_tree.HandleDragDrop(target, Drag(MailDrop("Anfrage Wartung.msg", msg), DragDropEffects.Copy));
+
+			Sord stored = ServerChildren(41).Select(Server).Single(s => s.name == "Anfrage Wartung");
+			DocVersion archived = ix.checkoutDoc(stored.id.ToString()).docs[0];
+			Assert.Equal(ext, archived.ext);
+			string head = Encoding.UTF8.GetString(ix.readDocumentContent(archived.id, 0, 200));
+			Assert.Equal(convert, head.Contains("Subject:"));
+		}
+
+		/// <summary>The formats a mail client offers for one dragged mail.</summary>
+		private static DataObject MailDrop(string fileName, byte[] content)
+		{
+			byte[] descriptor = new byte[4 + 592];
+			BitConverter.GetBytes(1).CopyTo(descriptor, 0);
+			Encoding.Unicode.GetBytes(fileName).CopyTo(descriptor, 4 + 72);
+			DataObject data = new DataObject();
+			data.SetData("FileGroupDescriptorW", new MemoryStream(descriptor));
+			data.SetData("FileContents", new MemoryStream(content));
+			return data;
+		}
+	
+		[Fact]
+		public void ClipboardModeShowsTheEntriesAndDeleteTakesOneOffTheClipboard()
+		{
+			ELOClipboard clipboard = ELOClipboardManager.GetCurrent();
+			clipboard.Add(AppEngine.IXWrapperInterface.ReadNode("13"));
+			clipboard.Add(AppEngine.IXWrapperInterface.ReadNode("41"));
+			try
+			{
+				ShowTree(t => t.Mode = ArchiveTreeMode.Clipboard);
+				Assert.Equal(new[] { "Neubau Halle 3", "Rechnung 2024-0815" }, m_tv.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+				m_tv.SelectedNode = m_tv.Nodes[1];
+				AnswerMessageBox("Yes");
+				m_tree.Delete();
+				Assert.Equal(new[] { "41" }, clipboard.Select(c => c.ObjectID));
+				Assert.False(Server(13).deleted);
+
+				TreeNode halle = m_tv.Nodes[0];
+				halle.Expand();
+				m_tv.SelectedNode = halle;
+				m_tv.SelectedNodes = new[] { halle, Child(halle, 42) };
+				Assert.False(m_tree.SupportsAction(ExplorerActions.Delete));
+			}
+			finally
+			{
+				foreach (ELOClipboardEntry entry in clipboard.ToList())
+					clipboard.DeleteEntry(entry.GUID);
+			}
+		}
+
+		[Fact]
+		public void SeveralProfilesConnectThroughTheCallbackWhenOpened()
+		{
+			ConnectionProfile first = new ConnectionProfile { ProfileName = "Zentrale", IndexServerURL = Session.URL };
+			ConnectionProfile second = new ConnectionProfile { IndexServerURL = "http://127.0.0.1:9090/ix-Archiv/ix" };
+			IELOIXWrapper admin = AppEngine.IXWrapperInterface;
+			IELOIXWrapper anna = null;
+			List<ConnectionProfile> asked = new List<ConnectionProfile>();
+			ShowTree(t =>
+			{
+				t.MultiProfiles = new[] { first, second };
+				t.ConnectProfileCallback = profile =>
+				{
+					asked.Add(profile);
+					return AppEngine.IXWrapperInterface = profile == first ? admin : (anna = anna ?? ConnectAnna(profile.IndexServerURL));
+				};
+			});
+
+			TreeNode root = m_tv.Nodes.Cast<TreeNode>().Single();
+			Assert.Equal(new[] { "Zentrale", second.IndexServerURL }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+			Assert.Empty(asked);
+
+			TreeNode secondNode = root.Nodes[1];
+			secondNode.Expand();
+			Assert.Equal(new[] { second }, asked.Distinct());
+			TreeNode archive = secondNode.Nodes.Cast<TreeNode>().Single();
+			Assert.Equal("Musterarchiv", archive.Text);
+			TreeNode verwaltung = archive.Nodes.Cast<TreeNode>().Single(n => n.Text == "Verwaltung");
+			verwaltung.Expand();
+			Assert.DoesNotContain("Personal", verwaltung.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+			root.Nodes[0].Expand();
+			Assert.Same(admin, AppEngine.IXWrapperInterface);
+			TreeNode adminVerwaltung = root.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Verwaltung");
+			adminVerwaltung.Expand();
+			Assert.Contains("Personal", adminVerwaltung.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+			m_tv.SelectedNode = verwaltung.Nodes[0];
+			Assert.Equal(second, asked.Last());
+		}
+
+		private static IELOIXWrapper ConnectAnna(string url)
+		{
+			ELOIXWrapper anna = new ELOIXWrapper(new Sysworx.Runtime.Wrappers.ELOIndexServerBS.Configuration.ELOIXConfig
+			{
+				IndexServerURL = url,
+				UserName = "Anna Berger",
+				Password = "anna"
+			});
+			anna.Login();
+			return anna;
+		}
+	}
+}
