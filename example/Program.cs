@@ -102,7 +102,8 @@ namespace Example
 				case "ReportDialog":
 					return new ReportDialog { ObjectID = FirstDocument().ID.ToString() };
 				case "MailSendDialog":
-					return new MailSendDialog { ObjectIDList = new[] { FirstDocument().ID.ToString() }, DocUrlBase = ix.Config.DocServerURL, DocUrlBaseFolder = ix.Config.DocServerURL };
+					string linkBase = ix.Config.DocServerURL.Split('?')[0] + "?objid=";
+					return new MailSendDialog { ObjectIDList = new[] { FirstDocument().ID.ToString() }, DocUrlBase = linkBase, DocUrlBaseFolder = linkBase };
 				case "TypeListComboBoxEdit":
 					return new TypeListComboBoxEdit();
 				case "ThumbnailViewerControl":

@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using ECMCommander.Interfaces;
+using ECMCommander.UI;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
+using Xunit;
+
+namespace Tests
+{
+	public class DropZoneTests : IDisposable
+	{
+		private readonly Form m_host = new Form { Width = 400, Height = 600 };
+		private readonly TreeDropZoneControl m_zone;
+		private readonly PanelControl m_drop;
+
+		public DropZoneTests()
+		{
+			Session.Login();
+			m_zone = new TreeDropZoneControl { DropZoneMode = true };
+			m_host.Controls.Add(m_zone);
+			m_host.Show();
+			m_drop = Session.FindAll<PanelControl>(m_zone).Single(p => p.AllowDrop);
+		}
+
+		public void Dispose()
+		{
+			m_host.Dispose();
+		}
+
+		/// <summary>What a mail client offers for one dragged mail (outlook: with its private formats).</summary>
+		private static DragEventArgs MailDrag(string sender, bool outlook = true)
+		{
+			byte[] descriptor = new byte[4 + 592];
+			BitConverter.GetBytes(1).CopyTo(descriptor, 0);
+			Encoding.Unicode.GetBytes("Bestellung.eml").CopyTo(descriptor, 4 + 72);
+			DataObject data = new DataObject();
+			data.SetData("FileGroupDescriptorW", new MemoryStream(descriptor));
+			data.SetData("FileContents", new MemoryStream(Encoding.ASCII.GetBytes("From: Einkauf <" + sender + ">\r\nSubject: Bestellung\r\n\r\n12 Ventile")));
+			if (outlook)
+				data.SetData("RenPrivateMessages", new MemoryStream(new byte[4]));
+			return new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+		}
+
+		private static void Raise(Control control, string method, EventArgs e)
+		{
+			typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+		}
+
+		private static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		private static string[] ChildNames(int id)
+		{
+			return AppEngine.IXWrapperInterface.CollectChildList(id.ToString(), "", true, true).Cast<ELORepositoryNode>()
+				.Select(n => n.ShortName).ToArray();
+		}
+
+		[Fact]
+		public void AMailLeadsToItsSendersFolderAndTheDropFilesItIntoTheChosenRecord()
+		{
+			Raise(m_drop, "OnDragEnter", MailDrag("einkauf@beispiel-ag.de"));
+			Assert.Equal(21, m_zone.SelectedObjectID);
+
+			string[] categories = null;
+			Session.Answer(f => f is DataLookupCategoryDialog, f =>
+			{
+				ComboBox category = Field<ComboBox>(f, "cmbCategory");
+				categories = category.Items.Cast<string>().ToArray();
+				Field<TextBox>(f, "txtRecordId").Text = "10002";
+				category.SelectedItem = "Rechnungen";
+				Session.Click(f, "OK");
+			});
+			Raise(m_drop, "OnDragDrop", MailDrag("einkauf@beispiel-ag.de"));
+
+			Assert.Equal(new[] { "Rechnungen", "Korrespondenz" }.OrderBy(s => s), categories.OrderBy(s => s));
+			Assert.Equal(22, m_zone.SelectedObjectID);
+			Assert.Contains("Bestellung", ChildNames(22));
+		}
+
+		[Fact]
+		public void ADropForAnUnknownRecordShowsItsMessageAndFilesNothing()
+		{
+			m_zone.ArchiveTree.GotoId("21");
+			int before = ChildNames(22).Length;
+			string message = null;
+			Session.Answer(f => f is DataLookupCategoryDialog, f =>
+			{
+				Field<TextBox>(f, "txtRecordId").Text = "99999";
+				Session.Answer(m => m.Text == "PROBLEM", m =>
+				{
+					message = Field<string>(m, "msgbox_text");
+					Session.FindAll<Button>(m).First().PerformClick();
+				});
+				Session.Click(f, "OK");
+			});
+			Raise(m_drop, "OnDragDrop", MailDrag("einkauf@beispiel-ag.de"));
+
+			Assert.Equal("Kann Einstiegsordner für Kunde [KDNR:=99999] nicht finden.\r\nBitte kontaktieren Sie Ihren Systemadministrator.", message);
+			Assert.Equal(before, ChildNames(22).Length);
+		}
+
+		[Theory]
+		[InlineData("einkauf@unbekannt.de", true, 1)]
+		[InlineData("einkauf@beispiel-ag.de", false, 1)]
+		public void OnlyAnOutlookMailFromAKnownDomainMovesTheTree(string sender, bool outlook, int selected)
+		{
+			Raise(m_drop, "OnDragEnter", MailDrag(sender, outlook));
+			Assert.Equal(selected, m_zone.SelectedObjectID);
+		}
+	}
+}
