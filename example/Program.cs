@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using ECMCommander.Interfaces;
 using ECMCommander.UI;
+using EloixClient.IndexServer;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
 
@@ -48,6 +49,8 @@ namespace Example
 				Form host = new Form { Text = name, Width = 900, Height = 600 };
 				((Control)shown).Dock = DockStyle.Fill;
 				host.Controls.Add((Control)shown);
+				if (shown is SearchResultsControl)
+					host.Controls.Add(SearchMenu((SearchResultsControl)shown));
 				if (shown is DownloadProgressControl)
 					host.Shown += (s, e) => Download((DownloadProgressControl)shown);
 				Application.Run(host);
@@ -88,11 +91,14 @@ namespace Example
 				case "RenderTileControl":
 					return new RenderTileControl();
 				case "VersionHistoryControl":
-					return new VersionHistoryControl { DataSource = ix.GetSordHistory(FirstDocument().ID.ToString()) };
+					ELORepositoryNode withHistory = FirstDocument("1", n => ix.GetSordHistory(n.ID.ToString()).Length > 0);
+					return new VersionHistoryControl { DataSource = ix.GetSordHistory(withHistory.ID.ToString()) };
 				case "UserSelectControl":
 					return new UserSelectControl { MultiSelect = true };
 				case "SearchResultsControl":
-					return new SearchResultsControl();
+					SearchResultsControl search = new SearchResultsControl();
+					search.SelectedItemChanged += (s, item) => { };
+					return search;
 				case "WorkflowOverviewDialog":
 					return CreateWorkflowOverview();
 				case "UserManagerDialog":
@@ -100,7 +106,9 @@ namespace Example
 				case "RightsControl":
 					return new RightsControl { DataSource = ix.ReadNode(FirstDocument().ID.ToString(), ReadNodeFlags.MainData | ReadNodeFlags.GetAclItems).ACL };
 				case "ReportDialog":
-					return new ReportDialog { ObjectID = FirstDocument().ID.ToString() };
+					IXServicePortIFAuth server = ((ELOIXWrapper)ix).IndexServer;
+					ELORepositoryNode reported = FirstDocument("1", n => server.findFirstReportInfos(new FindReportInfo { objId = n.ID.ToString() }, 1).reportInfos.Length > 0);
+					return new ReportDialog { ObjectID = reported.ID.ToString() };
 				case "MailSendDialog":
 					string linkBase = ix.Config.DocServerURL.Split('?')[0] + "?objid=";
 					return new MailSendDialog { ObjectIDList = new[] { FirstDocument().ID.ToString() }, DocUrlBase = linkBase, DocUrlBaseFolder = linkBase };
@@ -119,18 +127,31 @@ namespace Example
 			return new WorkflowOverviewDialog();
 		}
 
-		/// <summary>The first document below the archive root, depth first.</summary>
-		public static ELORepositoryNode FirstDocument(string parentId = "1")
+		/// <summary>The first document below the archive root (that matches), depth first.</summary>
+		public static ELORepositoryNode FirstDocument(string parentId = "1", Func<ELORepositoryNode, bool> match = null)
 		{
 			foreach (ELORepositoryNode node in AppEngine.IXWrapperInterface.CollectChildList(parentId, "", true, true))
 			{
-				if (node.Type >= 254 && node.Status == 0)
+				if (node.Type >= 254 && node.Status == 0 && (match == null || match(node)))
 					return node;
-				ELORepositoryNode doc = node.Type < 254 ? FirstDocument(node.ID.ToString()) : null;
+				ELORepositoryNode doc = node.Type < 254 ? FirstDocument(node.ID.ToString(), match) : null;
 				if (doc != null)
 					return doc;
 			}
 			return null;
+		}
+
+		/// <summary>The host's menu for the search: the filters and exports the control offers.</summary>
+		private static MenuStrip SearchMenu(SearchResultsControl search)
+		{
+			MenuStrip menu = new MenuStrip();
+			ToolStripMenuItem filters = new ToolStripMenuItem("Filter");
+			foreach (SearchFilterType type in Enum.GetValues(typeof(SearchFilterType)))
+				filters.DropDownItems.Add(type.ToString(), null, (s, e) => search.AddFilter(type));
+			menu.Items.Add(filters);
+			menu.Items.Add(new ToolStripMenuItem("Export", null, new ToolStripMenuItem("HTML", null, (s, e) => search.ExportToHtml()),
+				new ToolStripMenuItem("Excel", null, (s, e) => search.ExportToExcel())));
+			return menu;
 		}
 
 		private static void Download(DownloadProgressControl control)

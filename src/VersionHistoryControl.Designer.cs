@@ -93,7 +93,7 @@ namespace ECMCommander.UI {
             // gridColumn2
             // 
             this.gridColumn2.Caption = "Datum";
-            this.gridColumn2.DisplayFormat.FormatString = "dd.MM.yyyy hh:mm:ss";
+            this.gridColumn2.DisplayFormat.FormatString = "dd.MM.yyyy HH:mm:ss";
             this.gridColumn2.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.gridColumn2.FieldName = "Date";
             this.gridColumn2.Name = "gridColumn2";
@@ -111,7 +111,7 @@ namespace ECMCommander.UI {
             // gridColumn4
             // 
             this.gridColumn4.Caption = "UTC";
-            this.gridColumn4.DisplayFormat.FormatString = "dd.MM.yyyy hh:mm:ss";
+            this.gridColumn4.DisplayFormat.FormatString = "dd.MM.yyyy HH:mm:ss";
             this.gridColumn4.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.gridColumn4.FieldName = "DateUTC";
             this.gridColumn4.Name = "gridColumn4";

@@ -274,10 +274,10 @@ namespace Tests
 			{
 				SearchResultsControl control = Open(host);
 				Search(control, "Rechnung 2024");
-				Session.Answer(f => f.GetType().Name.Contains("FileDialog"), f =>
+				Session.Answer(f => f.Text == "Save As", f =>
 				{
-					Session.FindAll<ComboBox>(f).First(c => c.Name == "fileNameComboBox" || c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-					Session.FindAll<Button>(f).First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+					Session.FindAll<ComboBox>(f).First(c => c.Text.StartsWith("eloSearch_") && c.Text.EndsWith(ext)).Text = file;
+					Session.Click(f, "Save");
 					Session.Answer(m => m.Text == "INFO", m => Session.FindAll<Button>(m).First().PerformClick());
 				});
 				if (ext == ".html")
