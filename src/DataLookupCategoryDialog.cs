@@ -158,31 +158,7 @@ namespace ECMCommander.UI
 				table.Controls.Add(editors[i], 1, i);
 			}
 
-			cmdOK.Text = "OK";
-			cmdOK.DialogResult = DialogResult.OK;
-			cmdOK.Location = new Point(252, 144);
-			cmdOK.Size = new Size(75, 25);
-			cmdOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			cmdOK.TabIndex = 4;
-
-			cmdCancel.Text = "&Abbrechen";
-			cmdCancel.DialogResult = DialogResult.Cancel;
-			cmdCancel.Location = new Point(333, 144);
-			cmdCancel.Size = new Size(75, 25);
-			cmdCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			cmdCancel.TabIndex = 5;
-
-			AcceptButton = cmdOK;
-			CancelButton = cmdCancel;
-			ClientSize = new Size(420, 181);
-			Controls.Add(table);
-			Controls.Add(cmdOK);
-			Controls.Add(cmdCancel);
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = false;
-			MinimizeBox = false;
-			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.CenterParent;
+			FormPrompt.LayOutOkCancel(this, cmdOK, cmdCancel, 4, new Size(420, 181), table);
 			Text = "Ablage im Datensatz";
 			ResumeLayout(false);
 		}

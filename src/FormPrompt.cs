@@ -47,33 +47,41 @@ namespace ECMCommander.UI
 			txtPrompt.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			txtPrompt.TabIndex = 0;
 
-			cmdOK.Text = "OK";
-			cmdOK.DialogResult = DialogResult.OK;
-			cmdOK.Location = new Point(212, 70);
-			cmdOK.Size = new Size(75, 25);
-			cmdOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			cmdOK.TabIndex = 1;
-
-			cmdCancel.Text = "&Abbrechen";
-			cmdCancel.DialogResult = DialogResult.Cancel;
-			cmdCancel.Location = new Point(293, 70);
-			cmdCancel.Size = new Size(75, 25);
-			cmdCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			cmdCancel.TabIndex = 2;
-
-			AcceptButton = cmdOK;
-			CancelButton = cmdCancel;
-			ClientSize = new Size(380, 107);
-			Controls.Add(lblPrompt);
-			Controls.Add(txtPrompt);
-			Controls.Add(cmdOK);
-			Controls.Add(cmdCancel);
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = false;
-			MinimizeBox = false;
-			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.CenterParent;
+			LayOutOkCancel(this, cmdOK, cmdCancel, 1, new Size(380, 107), lblPrompt, txtPrompt);
 			ResumeLayout(false);
+		}
+
+		/// <summary>
+		/// Puts OK and Cancel at the bottom right of a fixed dialog of the given client size, after its content.
+		/// </summary>
+		internal static void LayOutOkCancel(Form form, Button ok, Button cancel, int tabIndex, Size clientSize, params Control[] content)
+		{
+			ok.Text = "OK";
+			ok.DialogResult = DialogResult.OK;
+			ok.Location = new Point(clientSize.Width - 168, clientSize.Height - 37);
+			ok.Size = new Size(75, 25);
+			ok.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			ok.TabIndex = tabIndex;
+
+			cancel.Text = "&Abbrechen";
+			cancel.DialogResult = DialogResult.Cancel;
+			cancel.Location = new Point(clientSize.Width - 87, clientSize.Height - 37);
+			cancel.Size = new Size(75, 25);
+			cancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			cancel.TabIndex = tabIndex + 1;
+
+			form.AcceptButton = ok;
+			form.CancelButton = cancel;
+			form.ClientSize = clientSize;
+			foreach (Control control in content)
+				form.Controls.Add(control);
+			form.Controls.Add(ok);
+			form.Controls.Add(cancel);
+			form.FormBorderStyle = FormBorderStyle.FixedDialog;
+			form.MaximizeBox = false;
+			form.MinimizeBox = false;
+			form.ShowInTaskbar = false;
+			form.StartPosition = FormStartPosition.CenterParent;
 		}
 	}
 }

@@ -128,6 +128,15 @@ namespace EloixClient.IndexServer
             return (m_a.Access(Me, s) & AccessC.LUR_READ) != 0;
         }
 
+        private T[] CopyAll<T>(List<T> items) where T : class
+        {
+            lock (m_a.Sync)
+            {
+                UserInfo me = Me;
+                return Archive.Copy(items.ToArray());
+            }
+        }
+
         public ServerInfo getServerInfo()
         {
             UserInfo me = Me;
@@ -522,29 +531,17 @@ namespace EloixClient.IndexServer
 
         public DocMask[] getMasks()
         {
-            lock (m_a.Sync)
-            {
-                UserInfo me = Me;
-                return Archive.Copy(m_a.Masks.ToArray());
-            }
+            return CopyAll(m_a.Masks);
         }
 
         public SordType[] getSordTypes()
         {
-            lock (m_a.Sync)
-            {
-                UserInfo me = Me;
-                return Archive.Copy(m_a.Types.ToArray());
-            }
+            return CopyAll(m_a.Types);
         }
 
         public ColorData[] getColors()
         {
-            lock (m_a.Sync)
-            {
-                UserInfo me = Me;
-                return Archive.Copy(m_a.Colors.ToArray());
-            }
+            return CopyAll(m_a.Colors);
         }
 
         public UserInfo[] checkoutUsers(string[] idsOrNames)
@@ -714,11 +711,7 @@ namespace EloixClient.IndexServer
 
         public FlowInfo[] getManualTriggerFlows()
         {
-            lock (m_a.Sync)
-            {
-                UserInfo me = Me;
-                return Archive.Copy(m_a.Flows.ToArray());
-            }
+            return CopyAll(m_a.Flows);
         }
 
         public string[] getPackageNames()

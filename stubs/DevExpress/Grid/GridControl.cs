@@ -157,24 +157,20 @@ namespace DevExpress.XtraGrid
 
             protected override void OnHandleCreated(System.EventArgs e)
             {
-                Resetting = true;
-                try
-                {
-                    base.OnHandleCreated(e);
-                }
-                finally
-                {
-                    Resetting = false;
-                }
-                Reset?.Invoke(this, e);
+                WhileResetting(() => base.OnHandleCreated(e), e);
             }
 
             protected override void OnBindingContextChanged(System.EventArgs e)
             {
+                WhileResetting(() => base.OnBindingContextChanged(e), e);
+            }
+
+            private void WhileResetting(System.Action baseCall, System.EventArgs e)
+            {
                 Resetting = true;
                 try
                 {
-                    base.OnBindingContextChanged(e);
+                    baseCall();
                 }
                 finally
                 {
