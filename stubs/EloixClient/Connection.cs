@@ -86,11 +86,6 @@ namespace EloixClient.IndexServer
         public string url { get; private set; }
         public bool isClosed { get; private set; }
 
-        public void close()
-        {
-            logout();
-        }
-
         public void logout()
         {
             if (isClosed)
@@ -141,12 +136,6 @@ namespace EloixClient.IndexServer
         {
             UserInfo me = Me;
             return Archive.Copy(m_a.Info);
-        }
-
-        public UserInfo getCurrentUser()
-        {
-            lock (m_a.Sync)
-                return Archive.Copy(Me);
         }
 
         public Sord checkoutSord(string objIdOrGuid, SordZ sordZ)
@@ -619,12 +608,6 @@ namespace EloixClient.IndexServer
             }
         }
 
-        public FindResult findNextWorkflows(string searchId, int idx, int max)
-        {
-            lock (m_a.Sync)
-                return Page(searchId, idx, max);
-        }
-
         private WFDiagram FindFlow(string flowIdOrGuid)
         {
             string g = (flowIdOrGuid ?? "").Trim('(', ')', '{', '}');
@@ -701,12 +684,6 @@ namespace EloixClient.IndexServer
                     .Select((x, i) => new { x, i }).OrderByDescending(p => p.x.actTimeISO).ThenByDescending(p => p.i).Select(p => p.x).ToList();
                 return Page(NewSearch(r), 0, max);
             }
-        }
-
-        public FindResult findNextReportInfos(string searchId, int idx, int max)
-        {
-            lock (m_a.Sync)
-                return Page(searchId, idx, max);
         }
 
         public FlowInfo[] getManualTriggerFlows()

@@ -60,7 +60,6 @@ namespace EloixClient.IndexServer.esearch.query
 
     public class QueryFilter : QueryObject
     {
-        public QueryFilter() { }
         public QueryFilter(SearchFieldE searchField, string fieldName, data.QueryValue value)
         {
             this.searchField = searchField;
@@ -81,14 +80,12 @@ namespace EloixClient.IndexServer.esearch.query.data
 
     public class IntSingleValue : QueryValue
     {
-        public IntSingleValue() { }
         public IntSingleValue(long value) { this.value = value; }
         public long value { get; set; }
     }
 
     public class StringSingleValue : QueryValue
     {
-        public StringSingleValue() { }
         public StringSingleValue(string value) { this.value = value; }
         public string value { get; set; }
     }

@@ -6,7 +6,6 @@ namespace EloixClient.IndexServer
     public interface IXServicePortIFAuth
     {
         ServerInfo getServerInfo();
-        UserInfo getCurrentUser();
         void logout();
 
         Sord checkoutSord(string objIdOrGuid, SordZ sordZ);
@@ -35,13 +34,11 @@ namespace EloixClient.IndexServer
         SordHist[] checkoutSordHistory(string objIdOrGuid);
 
         FindResult findFirstWorkflows(FindWorkflowInfo findInfo, int max, WFDiagramZ diagramZ);
-        FindResult findNextWorkflows(string searchId, int idx, int max);
         WFDiagram checkoutWorkFlow(string flowIdOrGuid, WFTypeZ type);
         WFDiagram createWorkFlow(string name, WFTypeZ type);
         int checkinWorkFlow(WFDiagram diagram);
 
         FindResult findFirstReportInfos(FindReportInfo findInfo, int max);
-        FindResult findNextReportInfos(string searchId, int idx, int max);
 
         FlowInfo[] getManualTriggerFlows();
         string[] getPackageNames();

@@ -11,7 +11,6 @@ namespace EloixClient.IndexServer
 
     public class SordZ
     {
-        public SordZ() { }
         public SordZ(long bset) { this.bset = bset; }
         public long bset { get; set; }
     }
@@ -31,7 +30,6 @@ namespace EloixClient.IndexServer
         public const int LUR_DELETE = 4;
         public const int LUR_EDIT = 8;
         public const int LUR_LIST = 16;
-        public const int LUR_PERMISSION = 32;
         public const int LUR_ALL = 63;
     }
 
@@ -146,7 +144,6 @@ namespace EloixClient.IndexServer
         public string jobName { get; set; }
         public bool jobRunning { get; set; }
         public int countProcessed { get; set; }
-        public int countErrors { get; set; }
         public string startDateIso { get; set; }
         public string endDateIso { get; set; }
         public string procInfo { get; set; }
@@ -155,8 +152,6 @@ namespace EloixClient.IndexServer
     public class DocMaskLineC
     {
         public const int TYPE_TEXT = 3000;
-        public const int TYPE_NUMBER = 3001;
-        public const int TYPE_DATE_ISO = 3004;
     }
 
     public class DocMaskLine
@@ -195,8 +190,6 @@ namespace EloixClient.IndexServer
     {
         public const int TYPE_USER = 0;
         public const int TYPE_GROUP = 1;
-        public const int FLAG_OPTION_GROUP = unchecked((int)0x80000000);
-        public const int ID_ADMINISTRATOR = 0;
         public const int ID_EVERYONE = 9999;
     }
 
@@ -284,7 +277,6 @@ namespace EloixClient.IndexServer
 
     public class WFTypeZ
     {
-        public WFTypeZ() { }
         public WFTypeZ(long bset) { this.bset = bset; }
         public long bset { get; set; }
     }
@@ -301,7 +293,6 @@ namespace EloixClient.IndexServer
 
     public class WFDiagramZ
     {
-        public WFDiagramZ() { }
         public WFDiagramZ(long bset) { this.bset = bset; }
         public long bset { get; set; }
     }
@@ -309,14 +300,11 @@ namespace EloixClient.IndexServer
     public class WFDiagramC
     {
         public static readonly WFDiagramZ mbLean = new WFDiagramZ(0x1FL);
-        public static readonly WFDiagramZ mbAll = new WFDiagramZ(-1L);
     }
 
     public class WFNodeC
     {
         public const int TYPE_BEGINNODE = 1;
-        public const int TYPE_PERSONNODE = 2;
-        public const int TYPE_DECISIONNODE = 3;
         public const int TYPE_ENDNODE = 4;
     }
 

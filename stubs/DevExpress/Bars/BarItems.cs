@@ -14,31 +14,25 @@ namespace DevExpress.XtraBars
     {
         Standard,
         Caption,
-        CaptionInMenu,
         CaptionGlyph
     }
 
     public enum BarItemVisibility
     {
         Always,
-        Never,
-        OnlyInCustomizing,
-        OnlyInRuntime
+        Never
     }
 
     public enum BarLinkUserDefines
     {
         None,
-        Caption,
-        PaintStyle,
-        Width
+        PaintStyle
     }
 
     public enum CheckBoxVisibility
     {
         None,
-        BeforeText,
-        AfterText
+        BeforeText
     }
 
     public class ItemClickEventArgs : EventArgs
@@ -432,16 +426,6 @@ namespace DevExpress.XtraBars
 
         internal event EventHandler Changed;
 
-        public int Count
-        {
-            get { return m_Links.Count; }
-        }
-
-        public BarItemLink this[int index]
-        {
-            get { return m_Links[index]; }
-        }
-
         public BarItemLink Add(BarItem item)
         {
             return Add(new BarItemLink(this, item, false, null));
@@ -452,12 +436,6 @@ namespace DevExpress.XtraBars
             m_Links.Add(link);
             OnChanged();
             return link;
-        }
-
-        public void Remove(BarItemLink link)
-        {
-            m_Links.Remove(link);
-            OnChanged();
         }
 
         public void Clear()

@@ -12,9 +12,7 @@ namespace DevExpress.XtraBars
     public enum BarDockStyle
     {
         None,
-        Left,
         Top,
-        Right,
         Bottom,
         Standalone
     }
@@ -22,13 +20,7 @@ namespace DevExpress.XtraBars
     [Flags]
     public enum BarCanDockStyle
     {
-        None = 0,
-        Floating = 1,
-        Left = 2,
-        Top = 4,
-        Right = 8,
         Bottom = 16,
-        Standalone = 32,
         All = 63
     }
 

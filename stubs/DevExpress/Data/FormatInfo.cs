@@ -4,9 +4,7 @@ namespace DevExpress.Utils
     public enum FormatType
     {
         None,
-        Numeric,
-        DateTime,
-        Custom
+        DateTime
     }
 
     public class FormatInfo

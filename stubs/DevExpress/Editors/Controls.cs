@@ -7,31 +7,22 @@ namespace DevExpress.XtraEditors.Controls
 {
     public enum ButtonPredefines
     {
-        Ellipsis,
-        Combo,
-        Glyph
+        Combo
     }
 
     public enum BorderStyles
     {
         Default,
-        NoBorder,
-        Simple
+        NoBorder
     }
 
     public enum TextEditStyles
     {
-        Standard,
-        DisableTextEditor,
-        HideTextEditor
+        Standard
     }
 
     public class EditorButton
     {
-        public EditorButton()
-        {
-        }
-
         public EditorButton(ButtonPredefines kind)
         {
             Kind = kind;

@@ -18,7 +18,6 @@ namespace DevExpress.XtraEditors
     public enum TileControlScrollMode
     {
         Default,
-        ScrollBar,
         Touch
     }
 
@@ -26,7 +25,6 @@ namespace DevExpress.XtraEditors
     {
         Default,
         Small,
-        Medium,
         Wide,
         Large
     }
@@ -35,14 +33,7 @@ namespace DevExpress.XtraEditors
     {
         Default,
         TopLeft,
-        TopCenter,
-        TopRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        BottomLeft,
-        BottomCenter,
-        BottomRight
+        MiddleLeft = 4
     }
 
     public class TileItemEventArgs : EventArgs

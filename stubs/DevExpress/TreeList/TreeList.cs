@@ -11,9 +11,7 @@ namespace DevExpress.XtraTreeList
 {
     public enum DrawFocusRectStyle
     {
-        None,
         CellFocus,
-        RowFocus,
         RowFullFocus
     }
 
@@ -135,11 +133,6 @@ namespace DevExpress.XtraTreeList.Nodes
 
         internal TreeNode TreeNode { get; private set; }
 
-        public void Expand()
-        {
-            TreeNode.Expand();
-        }
-
         public void Expand(bool recursive)
         {
             if (recursive)
@@ -164,11 +157,6 @@ namespace DevExpress.XtraTreeList.Nodes
         {
             m_treeList = treeList;
             m_nodes = nodes;
-        }
-
-        public int Count
-        {
-            get { return m_nodes.Count; }
         }
 
         public TreeListNode this[int index]

@@ -7,7 +7,6 @@ namespace DevExpress.Utils
     public enum HorzAlignment
     {
         Default,
-        Near,
         Center,
         Far
     }
@@ -15,30 +14,25 @@ namespace DevExpress.Utils
     public enum VertAlignment
     {
         Default,
-        Top,
         Center,
         Bottom
     }
 
     public enum DefaultBoolean
     {
-        True,
-        False,
-        Default
+        True
     }
 
     public class AppearanceOptions
     {
         private bool m_UseBackColor;
         private bool m_UseFont;
-        private bool m_UseForeColor;
         private bool m_UseTextOptions;
 
         internal event EventHandler Changed;
 
         public bool UseBackColor { get { return m_UseBackColor; } set { m_UseBackColor = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public bool UseFont { get { return m_UseFont; } set { m_UseFont = value; Changed?.Invoke(this, EventArgs.Empty); } }
-        public bool UseForeColor { get { return m_UseForeColor; } set { m_UseForeColor = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public bool UseTextOptions { get { return m_UseTextOptions; } set { m_UseTextOptions = value; Changed?.Invoke(this, EventArgs.Empty); } }
     }
 
@@ -57,7 +51,6 @@ namespace DevExpress.Utils
     {
         private Color m_BackColor = Color.Empty;
         private Color m_BackColor2 = Color.Empty;
-        private Color m_ForeColor = Color.Empty;
         private Font m_Font;
 
         public AppearanceObject()
@@ -73,7 +66,6 @@ namespace DevExpress.Utils
 
         public Color BackColor { get { return m_BackColor; } set { m_BackColor = value; OnChanged(); } }
         public Color BackColor2 { get { return m_BackColor2; } set { m_BackColor2 = value; OnChanged(); } }
-        public Color ForeColor { get { return m_ForeColor; } set { m_ForeColor = value; OnChanged(); } }
         public Font Font { get { return m_Font; } set { m_Font = value; OnChanged(); } }
         public AppearanceOptions Options { get; private set; }
         public TextOptions TextOptions { get; private set; }
@@ -88,8 +80,6 @@ namespace DevExpress.Utils
         {
             if (Options.UseBackColor && !m_BackColor.IsEmpty)
                 control.BackColor = m_BackColor;
-            if (Options.UseForeColor && !m_ForeColor.IsEmpty)
-                control.ForeColor = m_ForeColor;
             if (Options.UseFont && m_Font != null)
                 control.Font = m_Font;
         }

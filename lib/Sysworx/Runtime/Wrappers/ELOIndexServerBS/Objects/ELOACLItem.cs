@@ -22,7 +22,6 @@ namespace Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects
         }
         /// <summary>Groups the user must also belong to; null = none.</summary>
         public IdName[] AndGroups { get { return InnerItem.andGroups; } set { InnerItem.andGroups = value; } }
-        public int Access { get { return InnerItem.access; } set { InnerItem.access = value; } }
 
         public bool AllowRead { get { return Has(AccessC.LUR_READ); } set { Set(AccessC.LUR_READ, value); } }
         public bool AllowWrite { get { return Has(AccessC.LUR_WRITE); } set { Set(AccessC.LUR_WRITE, value); } }

@@ -23,7 +23,6 @@ namespace Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects
         }
 
         public int ID { get; set; }
-        public string IDString { get { return ID.ToString(); } }
         public string Name { get; set; }
         public ELODocMaskLineCollection Lines { get; private set; }
 
@@ -54,11 +53,6 @@ namespace Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects
     public class ELODocMaskLineCollection : IEnumerable<ELODocMaskLine>
     {
         readonly List<ELODocMaskLine> m_lines = new List<ELODocMaskLine>();
-
-        public int Count
-        {
-            get { return m_lines.Count; }
-        }
 
         /// <summary>The line with this Index, or null.</summary>
         public ELODocMaskLine GetByIndex(int index)

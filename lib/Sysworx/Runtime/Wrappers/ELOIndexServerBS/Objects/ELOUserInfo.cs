@@ -37,9 +37,5 @@ namespace Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects
         public ELOUserInfoList()
         {
         }
-
-        public ELOUserInfoList(IEnumerable<ELOUserInfo> items) : base(items)
-        {
-        }
     }
 }

@@ -5,10 +5,6 @@ namespace Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects
     /// <summary>A workflow or workflow template (the server's WFDiagram).</summary>
     public class ELOWorkflowDiagram : WFDiagram
     {
-        public ELOWorkflowDiagram()
-        {
-        }
-
         public ELOWorkflowDiagram(WFDiagram d)
         {
             id = d.id;
