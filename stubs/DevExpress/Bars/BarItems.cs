@@ -94,12 +94,13 @@ namespace DevExpress.XtraBars
         public BarItemPaintStyle PaintStyle { get { return m_PaintStyle; } set { m_PaintStyle = value; UpdateViews(); } }
 
         /// <summary>Does what a click on the item does: raises ItemClick.</summary>
-        public virtual void PerformClick()
+        public void PerformClick()
         {
             PerformClick(null);
         }
 
-        internal void PerformClick(BarItemLink link)
+        /// <summary>A click on the item or on one of its views (<paramref name="link"/> is null for the item itself).</summary>
+        internal virtual void PerformClick(BarItemLink link)
         {
             ItemClick?.Invoke(Manager ?? (object)this, new ItemClickEventArgs(this, link));
         }
@@ -206,21 +207,10 @@ namespace DevExpress.XtraBars
             set { Checked = value; }
         }
 
-        public override void PerformClick()
+        internal override void PerformClick(BarItemLink link)
         {
             Checked = !Checked;
-            base.PerformClick();
-        }
-
-        protected override ToolStripItem CreateViewCore(BarItemLink link, bool inMenu)
-        {
-            ToolStripItem view = inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
-            view.Click += (s, e) =>
-            {
-                Checked = !Checked;
-                PerformClick(link);
-            };
-            return view;
+            base.PerformClick(link);
         }
 
         protected override void UpdateView(ToolStripItem view)

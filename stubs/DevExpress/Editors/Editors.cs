@@ -136,8 +136,7 @@ namespace DevExpress.XtraEditors
         internal DateEdit(RepositoryItemDateEdit properties)
         {
             m_Properties = properties;
-            CustomFormat = " ";
-            Format = DateTimePickerFormat.Custom;
+            ShowValue(false);
         }
 
         public event EventHandler EditValueChanged;
@@ -153,18 +152,9 @@ namespace DevExpress.XtraEditors
                 m_Setting = true;
                 try
                 {
+                    ShowValue(value is DateTime);
                     if (value is DateTime)
-                    {
-                        m_HasValue = true;
-                        Format = DateTimePickerFormat.Short;
                         Value = (DateTime)value;
-                    }
-                    else
-                    {
-                        m_HasValue = false;
-                        CustomFormat = " ";
-                        Format = DateTimePickerFormat.Custom;
-                    }
                 }
                 finally
                 {
@@ -180,11 +170,23 @@ namespace DevExpress.XtraEditors
             if (m_Setting)
                 return;
             if (!m_HasValue)
+                ShowValue(true);
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Shows the date as a short date, or (no value) an empty field.</summary>
+        private void ShowValue(bool hasValue)
+        {
+            m_HasValue = hasValue;
+            if (hasValue)
             {
-                m_HasValue = true;
                 Format = DateTimePickerFormat.Short;
             }
-            EditValueChanged?.Invoke(this, EventArgs.Empty);
+            else
+            {
+                CustomFormat = " ";
+                Format = DateTimePickerFormat.Custom;
+            }
         }
     }
 
@@ -352,11 +354,10 @@ namespace DevExpress.XtraEditors
             {
                 ImageComboBoxItem item = (ImageComboBoxItem)Items[e.Index];
                 int x = e.Bounds.Left + 2;
-                ImageList images = m_Properties.SmallImages;
-                if (images != null && item.ImageIndex >= 0 && item.ImageIndex < images.Images.Count)
+                Image image = m_Properties.GetImage(item);
+                if (image != null)
                 {
-                    Image image = images.Images[item.ImageIndex];
-                    int size = Math.Min(e.Bounds.Height, images.ImageSize.Height);
+                    int size = Math.Min(e.Bounds.Height, m_Properties.SmallImages.ImageSize.Height);
                     e.Graphics.DrawImage(image, new Rectangle(x, e.Bounds.Top + (e.Bounds.Height - size) / 2, size, size));
                     x += size + 3;
                 }

@@ -2,7 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Data;
 using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors.Repository
@@ -145,10 +147,17 @@ namespace DevExpress.XtraEditors.Repository
         {
             foreach (ImageComboBoxItem item in Items)
             {
-                if (Equals(item.Value, value) || (item.Value != null && value != null && item.Value.ToString() == value.ToString()))
+                if (Values.Match(item.Value, value))
                     return item;
             }
             return null;
+        }
+
+        /// <summary>The small image of <paramref name="item"/>, or null when there is none at its index.</summary>
+        internal Image GetImage(ImageComboBoxItem item)
+        {
+            ImageList images = SmallImages;
+            return images != null && item.ImageIndex >= 0 && item.ImageIndex < images.Images.Count ? images.Images[item.ImageIndex] : null;
         }
 
         public override Control CreateEditor()

@@ -252,12 +252,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             var column = grid.Columns[e.ColumnIndex].Tag as GridColumn;
             var combo = column == null ? null : column.ColumnEdit as RepositoryItemImageComboBox;
             var item = grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Tag as ImageComboBoxItem;
-            if (combo == null || item == null || combo.SmallImages == null
-                || item.ImageIndex < 0 || item.ImageIndex >= combo.SmallImages.Images.Count)
+            Image image = combo == null || item == null ? null : combo.GetImage(item);
+            if (image == null)
                 return;
             bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
             e.PaintBackground(e.ClipBounds, selected);
-            Image image = combo.SmallImages.Images[item.ImageIndex];
             Rectangle bounds = e.CellBounds;
             e.Graphics.DrawImage(image, bounds.X + 2, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
             var textBounds = new Rectangle(bounds.X + image.Width + 4, bounds.Y, Math.Max(0, bounds.Width - image.Width - 6), bounds.Height);
@@ -346,7 +345,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (condition.Column == null || condition.Condition != FormatConditionEnum.Equal || condition.Appearance.BackColor.IsEmpty)
                     continue;
                 object value = GetCellValue(row, condition.Column);
-                if (!(Equals(value, condition.Value1) || (value != null && condition.Value1 != null && value.ToString() == condition.Value1.ToString())))
+                if (!Values.Match(value, condition.Value1))
                     continue;
                 if (condition.ApplyToRow)
                     gridRow.DefaultCellStyle.BackColor = condition.Appearance.BackColor;
