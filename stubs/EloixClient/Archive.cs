@@ -315,7 +315,7 @@ namespace EloixClient.IndexServer
 
         public ObjKey[] NumberKeys(int maskId, ObjKey[] keys)
         {
-            DocMask m = Masks.FirstOrDefault(x => x.id == maskId);
+            DocMask m = FindMask(maskId);
             int extra = 51;
             foreach (ObjKey k in keys)
             {
@@ -360,6 +360,11 @@ namespace EloixClient.IndexServer
             ext = (ext ?? "").TrimStart('.').ToLowerInvariant();
             SordType t = Types.FirstOrDefault(x => x.id >= SordC.LBT_DOCUMENT && x.extensions.Contains(ext));
             return t != null ? t.id : SordC.LBT_DOCUMENT;
+        }
+
+        public DocMask FindMask(int id)
+        {
+            return Masks.FirstOrDefault(m => m.id == id);
         }
 
         public UserInfo FindUser(int id)
@@ -438,12 +443,12 @@ namespace EloixClient.IndexServer
         public Sord Output(Sord s, UserInfo u)
         {
             Sord r = Copy(s);
-            r.maskName = Masks.FirstOrDefault(m => m.id == s.mask)?.name;
+            r.maskName = FindMask(s.mask)?.name;
             r.ownerName = UserName(s.ownerId);
             r.lockName = s.lockId >= 0 ? UserName(s.lockId) : null;
             r.childCount = Children(s.id).Count(c => !c.deleted && (Access(u, c) & AccessC.LUR_READ) != 0);
             r.access = Access(u, s);
-            r.aclItems = Copy(EffectiveAcl(s));
+            r.aclItems = r.aclItems ?? Copy(EffectiveAcl(s));   // own items were copied with the entry; else the inherited ones
             return r;
         }
 

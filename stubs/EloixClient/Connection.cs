@@ -95,12 +95,18 @@ namespace EloixClient.IndexServer
             isClosed = true;
         }
 
+        // Throws 2006 once the session is logged out or the archive was reset.
+        private void CheckOpen()
+        {
+            if (isClosed || IndexServerStandIn.Current != m_a)
+                throw Archive.Error(2006, "Session closed");
+        }
+
         private UserInfo Me
         {
             get
             {
-                if (isClosed || IndexServerStandIn.Current != m_a)
-                    throw Archive.Error(2006, "Session closed");
+                CheckOpen();
                 return m_a.FindUser(user.id) ?? user;
             }
         }
@@ -118,23 +124,18 @@ namespace EloixClient.IndexServer
             return s;
         }
 
-        private bool CanRead(Sord s)
-        {
-            return (m_a.Access(Me, s) & AccessC.LUR_READ) != 0;
-        }
-
         private T[] CopyAll<T>(List<T> items) where T : class
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 return Archive.Copy(items.ToArray());
             }
         }
 
         public ServerInfo getServerInfo()
         {
-            UserInfo me = Me;
+            CheckOpen();
             return Archive.Copy(m_a.Info);
         }
 
@@ -151,19 +152,8 @@ namespace EloixClient.IndexServer
                 Sord s;
                 if (sord.id <= 0)
                 {
-                    Sord parent = Get(sord.parentId.ToString(), AccessC.LUR_WRITE);
-                    s = Archive.Copy(sord);
-                    s.id = m_a.Sords.Keys.Max() + 1;
-                    s.guid = Archive.NewGuid();
-                    s.parentId = parent.id;
-                    s.type = sord.type > 0 && sord.type < SordC.LBT_DOCUMENT ? sord.type : 2;
-                    s.ownerId = Me.id;
-                    s.IDateIso = Archive.Now();
-                    s.lockId = -1;
-                    s.deleted = false;
-                    s.deleteDateIso = null;
+                    s = NewSord(sord, sord.type > 0 && sord.type < SordC.LBT_DOCUMENT ? sord.type : 2);
                     s.objKeys = m_a.NumberKeys(s.mask, s.objKeys ?? new ObjKey[0]);
-                    s.aclItems = sord.aclItems == null ? null : Archive.Copy(sord.aclItems);
                     m_a.Sords[s.id] = s;
                     Report("Checkin", s.id, "New folder " + s.name);
                     return s.id;
@@ -193,6 +183,24 @@ namespace EloixClient.IndexServer
             }
         }
 
+        // A new entry of the given type below sord.parentId (needs write right there), made from a deep copy of the
+        // caller's sord (so objKeys and aclItems are already the server's own); the caller completes and stores it.
+        private Sord NewSord(Sord sord, int type)
+        {
+            Sord parent = Get(sord.parentId.ToString(), AccessC.LUR_WRITE);
+            Sord s = Archive.Copy(sord);
+            s.id = m_a.Sords.Keys.Max() + 1;
+            s.guid = Archive.NewGuid();
+            s.parentId = parent.id;
+            s.type = type;
+            s.ownerId = Me.id;
+            s.IDateIso = Archive.Now();
+            s.lockId = -1;
+            s.deleted = false;
+            s.deleteDateIso = null;
+            return s;
+        }
+
         private static string Join(string[] data)
         {
             return data == null ? "" : string.Join("¶", data);
@@ -206,22 +214,11 @@ namespace EloixClient.IndexServer
                 Sord s;
                 if (sord.id <= 0)
                 {
-                    Sord parent = Get(sord.parentId.ToString(), AccessC.LUR_WRITE);
-                    s = Archive.Copy(sord);
-                    s.id = m_a.Sords.Keys.Max() + 1;
-                    s.guid = Archive.NewGuid();
-                    s.parentId = parent.id;
-                    s.type = m_a.TypeForExt(ext);
-                    s.ownerId = Me.id;
-                    s.IDateIso = Archive.Now();
-                    s.lockId = -1;
-                    s.deleted = false;
-                    s.deleteDateIso = null;
-                    List<ObjKey> keys = (Archive.Copy(sord.objKeys) ?? new ObjKey[0]).ToList();
+                    s = NewSord(sord, m_a.TypeForExt(ext));
+                    List<ObjKey> keys = (s.objKeys ?? new ObjKey[0]).ToList();
                     if (!keys.Any(k => k.name == "ELO_FNAME"))
                         keys.Add(new ObjKey { name = "ELO_FNAME", data = new[] { s.name + (ext.Length > 0 ? "." + ext : "") } });
                     s.objKeys = m_a.NumberKeys(s.mask, keys.ToArray());
-                    s.aclItems = sord.aclItems == null ? null : Archive.Copy(sord.aclItems);
                     m_a.Sords[s.id] = s;
                     m_a.AddVersion(s.id, 0, "1", ext, content ?? new byte[0], null, Me.name, comment, null, true);
                     Report("Checkin", s.id, "New document " + s.name);
@@ -295,27 +292,21 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 string max = deleteOptions.maxTStamp ?? "99999999";
                 Func<string, bool> due = iso => iso != null && string.CompareOrdinal(iso.Substring(0, Math.Min(8, iso.Length)), max) <= 0;
                 JobState job = new JobState { jobGuid = Archive.NewGuid(), jobName = "Cleanup", jobRunning = true, startDateIso = Archive.Now() };
-                int sords = 0;
+                HashSet<int> purged = new HashSet<int>();
                 if (!deleteOptions.deleteDocumentVersionsOnly)
-                {
-                    foreach (Sord s in m_a.Sords.Values.Where(x => x.deleted && due(x.deleteDateIso)).ToList())
-                    {
-                        if (!m_a.Sords.ContainsKey(s.id))
-                            continue;
-                        foreach (Sord d in m_a.Subtree(s).ToList())
-                        {
-                            m_a.Sords.Remove(d.id);
-                            m_a.Versions.RemoveAll(v => v.info.objId == d.id);
-                            m_a.History.RemoveAll(h => h.objId == d.id);
-                            m_a.Refs.RemoveAll(r => r[0] == d.id || r[1] == d.id);
-                            sords++;
-                        }
-                    }
-                }
+                    foreach (Sord s in m_a.Sords.Values.Where(x => x.deleted && due(x.deleteDateIso)))
+                        if (!purged.Contains(s.id))
+                            purged.UnionWith(m_a.Subtree(s).Select(d => d.id));
+                foreach (int id in purged)
+                    m_a.Sords.Remove(id);
+                m_a.Versions.RemoveAll(v => purged.Contains(v.info.objId));
+                m_a.History.RemoveAll(h => purged.Contains(h.objId));
+                m_a.Refs.RemoveAll(r => purged.Contains(r[0]) || purged.Contains(r[1]));
+                int sords = purged.Count;
                 int versions = m_a.Versions.RemoveAll(v => v.info.deleted && due(v.info.deleteDateIso));
                 job.countProcessed = sords + versions;
                 job.procInfo = sords + " entries and " + versions + " document versions deleted up to " + max;
@@ -331,7 +322,7 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 return Archive.Copy(m_a.Job) ?? new JobState { jobName = "Cleanup" };
             }
         }
@@ -391,7 +382,7 @@ namespace EloixClient.IndexServer
             }
             else
                 q = m_a.Sords.Values.Where(s => s.type != SordC.TYPE_ARCHIVE).OrderBy(s => s.id);
-            q = q.Where(s => (fi.inclDeleted || !s.deleted) && CanRead(s));
+            q = q.Where(s => (fi.inclDeleted || !s.deleted) && (m_a.Access(me, s) & AccessC.LUR_READ) != 0);
             FindByIndex ix = fi.findByIndex;
             if (ix != null)
             {
@@ -405,8 +396,7 @@ namespace EloixClient.IndexServer
                 {
                     string pattern = k.data != null && k.data.Length > 0 ? k.data[0] : null;
                     if (!string.IsNullOrEmpty(pattern))
-                        q = q.Where(s => (s.objKeys ?? new ObjKey[0]).Any(o => string.Equals(o.name, k.name, StringComparison.OrdinalIgnoreCase)
-                            && (o.data ?? new string[0]).Any(d => Archive.Glob(pattern, d, false))));
+                        q = q.Where(s => KeyMatch(s, k.name, pattern));
                 }
             }
             FindByType ft = fi.findByType;
@@ -453,10 +443,21 @@ namespace EloixClient.IndexServer
             return term.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries).All(w => texts.Any(t => Archive.Contains(w, t)));
         }
 
-        private static string Key(Sord s, string name)
+        private static IEnumerable<ObjKey> Keys(Sord s, string group)
         {
-            ObjKey k = (s.objKeys ?? new ObjKey[0]).FirstOrDefault(o => string.Equals(o.name, name, StringComparison.OrdinalIgnoreCase));
+            return (s.objKeys ?? new ObjKey[0]).Where(k => string.Equals(k.name, group, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private static string Key(Sord s, string group)
+        {
+            ObjKey k = Keys(s, group).FirstOrDefault();
             return k == null ? null : Join(k.data);
+        }
+
+        // Whether a value of key group `group` matches the glob (without wildcard: equal, case-insensitive).
+        private static bool KeyMatch(Sord s, string group, string pattern)
+        {
+            return Keys(s, group).Any(k => (k.data ?? new string[0]).Any(d => Archive.Glob(pattern, d, false)));
         }
 
         private bool QueryMatch(QueryObject q, Sord s)
@@ -477,10 +478,8 @@ namespace EloixClient.IndexServer
                 case SearchFieldE.desc: return Archive.Contains(v, s.desc);
                 case SearchFieldE.owner: return v == s.ownerId.ToString() || string.Equals(v, m_a.UserName(s.ownerId), StringComparison.OrdinalIgnoreCase);
                 case SearchFieldE.type: return v == s.type.ToString();
-                case SearchFieldE.mask: return v == s.mask.ToString() || string.Equals(v, m_a.Masks.FirstOrDefault(m => m.id == s.mask)?.name, StringComparison.OrdinalIgnoreCase);
-                case SearchFieldE.maskLines:
-                    return (s.objKeys ?? new ObjKey[0]).Any(k => string.Equals(k.name, f.fieldName, StringComparison.OrdinalIgnoreCase)
-                        && (k.data ?? new string[0]).Any(d => Archive.Glob(v, d, false)));
+                case SearchFieldE.mask: return v == s.mask.ToString() || string.Equals(v, m_a.FindMask(s.mask)?.name, StringComparison.OrdinalIgnoreCase);
+                case SearchFieldE.maskLines: return KeyMatch(s, f.fieldName, v);
                 case SearchFieldE.xdate: return Archive.DateMatch(v, s.XDateIso);
                 case SearchFieldE.idate: return Archive.DateMatch(v, s.IDateIso);
             }
@@ -507,7 +506,7 @@ namespace EloixClient.IndexServer
                         if (!fl.StartsWith("objkeys."))
                             throw Archive.Error(2007, "Unknown context term field: " + field);
                         string key = field.Substring(8);
-                        values = s => (s.objKeys ?? new ObjKey[0]).Where(k => string.Equals(k.name, key, StringComparison.OrdinalIgnoreCase)).SelectMany(k => k.data ?? new string[0]);
+                        values = s => Keys(s, key).SelectMany(k => k.data ?? new string[0]);
                         break;
                 }
                 return FindSords(new FindInfo { findByESearch = findByESearch ?? new FindByESearch() })
@@ -537,7 +536,7 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 IEnumerable<UserInfo> r = idsOrNames == null ? m_a.Users : idsOrNames.Select(m_a.FindUser).Where(u => u != null);
                 return Archive.Copy(r.ToArray());
             }
@@ -547,7 +546,7 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 UserInfo u = m_a.FindUser(userId);
                 if (u == null)
                     throw Archive.Error(2004, "User not found: " + userId);
@@ -596,7 +595,7 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 long type = findInfo?.type?.bset ?? WFTypeC.TYPE_ACTIVE;
                 List<WFDiagram> r = m_a.Workflows.Where(w => (w.type & type) != 0
                     && (string.IsNullOrEmpty(findInfo?.name) || Archive.Contains(findInfo.name, w.name))
@@ -621,7 +620,7 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 return Archive.Copy(FindFlow(flowIdOrGuid));
             }
         }
@@ -654,7 +653,7 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 WFDiagram w = Archive.Copy(diagram);
                 if (w.id > 0)
                 {
@@ -676,7 +675,7 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 string obj = findInfo?.objId;
                 if (!string.IsNullOrEmpty(obj) && !obj.All(char.IsDigit))
                     obj = m_a.Find(obj).id.ToString();
@@ -695,7 +694,7 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 return m_a.Flows.Select(f => f.packageName).Where(p => p != null).Distinct().ToArray();
             }
         }
@@ -704,7 +703,7 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 return m_a.FlowIcons.Where(p => iconIds == null || iconIds.Contains(p.Key)).ToDictionary(p => p.Key, p => (byte[])p.Value.Clone());
             }
         }
@@ -713,7 +712,7 @@ namespace EloixClient.IndexServer
         {
             lock (m_a.Sync)
             {
-                UserInfo me = Me;
+                CheckOpen();
                 Dictionary<string, string> t;
                 if (!m_a.Translations.TryGetValue(language ?? "de", out t))
                     m_a.Translations.TryGetValue("de", out t);
