@@ -19,9 +19,10 @@ namespace Sysworx.Runtime.InteropServices.MAPI
             if (data == null || !data.GetDataPresent("FileContents"))
                 return ObjectTypes.None;
 
-            string[] names = (string[])new DataObjectEx(data).GetData("FileGroupDescriptorW");
+            DataObjectEx outlookData = new DataObjectEx(data);
+            string[] names = (string[])outlookData.GetData("FileGroupDescriptorW");
             if (names == null)
-                names = (string[])new DataObjectEx(data).GetData("FileGroupDescriptorA");
+                names = (string[])outlookData.GetData("FileGroupDescriptorA");
             if (names == null || names.Length == 0)
                 return ObjectTypes.None;
 

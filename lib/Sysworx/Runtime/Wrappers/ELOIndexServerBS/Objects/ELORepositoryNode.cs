@@ -24,28 +24,34 @@ namespace Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects
         /// <summary>Takes over all Sord values; the ACL is read again from aclItems.</summary>
         public void CopyFrom(Sord sord)
         {
-            id = sord.id;
-            guid = sord.guid;
-            parentId = sord.parentId;
-            name = sord.name;
-            desc = sord.desc;
-            type = sord.type;
-            mask = sord.mask;
-            maskName = sord.maskName;
-            ownerId = sord.ownerId;
-            ownerName = sord.ownerName;
-            IDateIso = sord.IDateIso;
-            XDateIso = sord.XDateIso;
-            lockId = sord.lockId;
-            lockName = sord.lockName;
-            deleted = sord.deleted;
-            deleteDateIso = sord.deleteDateIso;
-            kind = sord.kind;
-            childCount = sord.childCount;
-            access = sord.access;
-            objKeys = sord.objKeys;
-            aclItems = sord.aclItems;
+            CopyValues(sord, this);
             m_acl = null;
+        }
+
+        /// <summary>Copies every Sord value (arrays shared) from one Sord to another.</summary>
+        static void CopyValues(Sord from, Sord to)
+        {
+            to.id = from.id;
+            to.guid = from.guid;
+            to.parentId = from.parentId;
+            to.name = from.name;
+            to.desc = from.desc;
+            to.type = from.type;
+            to.mask = from.mask;
+            to.maskName = from.maskName;
+            to.ownerId = from.ownerId;
+            to.ownerName = from.ownerName;
+            to.IDateIso = from.IDateIso;
+            to.XDateIso = from.XDateIso;
+            to.lockId = from.lockId;
+            to.lockName = from.lockName;
+            to.deleted = from.deleted;
+            to.deleteDateIso = from.deleteDateIso;
+            to.kind = from.kind;
+            to.childCount = from.childCount;
+            to.access = from.access;
+            to.objKeys = from.objKeys;
+            to.aclItems = from.aclItems;
         }
 
         public int ID { get { return id; } set { id = value; } }
@@ -105,13 +111,8 @@ namespace Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects
         /// <summary>A plain Sord with this node's values (ACL taken from the ACL collection).</summary>
         public Sord ToSord()
         {
-            Sord s = new Sord
-            {
-                id = id, guid = guid, parentId = parentId, name = name, desc = desc, type = type, mask = mask, maskName = maskName,
-                ownerId = ownerId, ownerName = ownerName, IDateIso = IDateIso, XDateIso = XDateIso, lockId = lockId, lockName = lockName,
-                deleted = deleted, deleteDateIso = deleteDateIso, kind = kind, childCount = childCount, access = access,
-                objKeys = objKeys, aclItems = aclItems
-            };
+            Sord s = new Sord();
+            CopyValues(this, s);
             if (m_acl != null)
             {
                 List<AclItem> items = new List<AclItem>();
