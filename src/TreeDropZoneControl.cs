@@ -53,7 +53,7 @@ namespace ECMCommander.UI
 			
 			// The tree must exist before the designer panels get it as a child, so this follows
 			// InitializeComponent.
-			if (useNewTree) m_archiveTree = new ArchiveTree(); else m_archiveTree = new ArchiveTree();
+			m_archiveTree = new ArchiveTree();
 			m_archiveTree.SelectedItemChanged+=new ItemEventHandler(arcTree_SelectedItemChanged);
 			((Control)m_archiveTree).Dock = DockStyle.Fill;
 			
