@@ -88,7 +88,6 @@ namespace ECMCommander.UI
 				}
 				catch (Exception ex)
 				{
-					item.ObjectID = "";
 					OnErrorOccured(m_data[i], ex);
 				}
 				finally

@@ -159,19 +159,26 @@ namespace ECMCommander.UI
 			lvSelection.EndUpdate();
 		}
 
+		/// <summary>
+		/// Adds the user to the selection; without MultiSelect it replaces the selection.
+		/// </summary>
+		private void select(ELOUserInfo user)
+		{
+			if (!MultiSelect)
+			{
+				m_selected.Clear();
+			}
+			if (!m_selected.Contains(user))
+			{
+				m_selected.Add(user);
+			}
+		}
+
 		private void addSelected()
 		{
 			foreach (ListViewItem item in lvUsers.SelectedItems)
 			{
-				ELOUserInfo user = (ELOUserInfo)item.Tag;
-				if (!MultiSelect)
-				{
-					m_selected.Clear();
-				}
-				if (!m_selected.Contains(user))
-				{
-					m_selected.Add(user);
-				}
+				select((ELOUserInfo)item.Tag);
 			}
 			refreshSelection();
 		}
@@ -194,14 +201,7 @@ namespace ECMCommander.UI
 			ELOUserInfo user = (ELOUserInfo)e.Item.Tag;
 			if (e.IsSelected)
 			{
-				if (!MultiSelect)
-				{
-					m_selected.Clear();
-				}
-				if (!m_selected.Contains(user))
-				{
-					m_selected.Add(user);
-				}
+				select(user);
 			}
 			else
 			{

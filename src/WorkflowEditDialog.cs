@@ -25,8 +25,8 @@ namespace ECMCommander.UI
 
         public WorkflowEditDialog()
         {
+            // The name caption and the cancel text follow TemplateMode and ReadOnly: updateMode sets them.
             m_lblName = new Label();
-            m_lblName.Text = "Name:";
             m_lblName.Location = new Point(12, 15);
             m_lblName.AutoSize = true;
 
@@ -55,7 +55,6 @@ namespace ECMCommander.UI
             m_cmdSave.Click += new EventHandler(m_cmdSave_Click);
 
             m_cmdCancel = new Button();
-            m_cmdCancel.Text = "Abbrechen";
             m_cmdCancel.Location = new Point(497, 326);
             m_cmdCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             m_cmdCancel.DialogResult = DialogResult.Cancel;
