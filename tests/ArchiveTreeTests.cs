@@ -257,8 +257,7 @@ namespace Tests
 			m_tv.SelectedNode = dragged;
 			System.Drawing.Point p = m_tv.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + 2));
 			DragEventArgs e = new DragEventArgs(new DataObject(dragged), 1, p.X, p.Y, DragDropEffects.All, DragDropEffects.None);
-			typeof(Control).GetMethod("OnDragOver", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-				.Invoke(m_tv, new object[] { e });
+			Session.Raise(m_tv, "OnDragOver", e);
 			Assert.Equal(expected, e.Effect);
 		}
 

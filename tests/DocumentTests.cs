@@ -42,11 +42,6 @@ namespace Tests
 			return control;
 		}
 
-		private static void Raise(Control control, string method, EventArgs e)
-		{
-			typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
-		}
-
 		private static DataGridView Grid(Control parent, string header)
 		{
 			return Session.FindAll<DataGridView>(parent).Single(g => g.Columns.Cast<DataGridViewColumn>().Any(c => c.HeaderText == header));
@@ -89,7 +84,7 @@ namespace Tests
 
 			focused = 0;
 			grid.CurrentCell = grid.Rows[note].Cells[1];
-			Raise(grid, "OnDoubleClick", EventArgs.Empty);
+			Session.Raise(grid, "OnDoubleClick", EventArgs.Empty);
 			Assert.Equal(1, focused);
 			Assert.Equal(1, doubleClicked);
 			Assert.Equal(m_ix.checkoutSord("18", SordC.mbLean).guid, list.SelectedObjectID);

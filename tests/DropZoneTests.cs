@@ -46,16 +46,6 @@ namespace Tests
 			return new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
 		}
 
-		private static void Raise(Control control, string method, EventArgs e)
-		{
-			typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-		}
-
 		private static string[] ChildNames(int id)
 		{
 			return AppEngine.IXWrapperInterface.CollectChildList(id.ToString(), "", true, true).Cast<ELORepositoryNode>()
@@ -65,19 +55,19 @@ namespace Tests
 		[Fact]
 		public void AMailLeadsToItsSendersFolderAndTheDropFilesItIntoTheChosenRecord()
 		{
-			Raise(m_drop, "OnDragEnter", MailDrag("einkauf@beispiel-ag.de"));
+			Session.Raise(m_drop, "OnDragEnter", MailDrag("einkauf@beispiel-ag.de"));
 			Assert.Equal(21, m_zone.SelectedObjectID);
 
 			string[] categories = null;
 			Session.Answer(f => f is DataLookupCategoryDialog, f =>
 			{
-				ComboBox category = Field<ComboBox>(f, "cmbCategory");
+				ComboBox category = Session.Field<ComboBox>(f, "cmbCategory");
 				categories = category.Items.Cast<string>().ToArray();
-				Field<TextBox>(f, "txtRecordId").Text = "10002";
+				Session.Field<TextBox>(f, "txtRecordId").Text = "10002";
 				category.SelectedItem = "Rechnungen";
 				Session.Click(f, "OK");
 			});
-			Raise(m_drop, "OnDragDrop", MailDrag("einkauf@beispiel-ag.de"));
+			Session.Raise(m_drop, "OnDragDrop", MailDrag("einkauf@beispiel-ag.de"));
 
 			Assert.Equal(new[] { "Rechnungen", "Korrespondenz" }.OrderBy(s => s), categories.OrderBy(s => s));
 			Assert.Equal(22, m_zone.SelectedObjectID);
@@ -92,15 +82,15 @@ namespace Tests
 			string message = null;
 			Session.Answer(f => f is DataLookupCategoryDialog, f =>
 			{
-				Field<TextBox>(f, "txtRecordId").Text = "99999";
+				Session.Field<TextBox>(f, "txtRecordId").Text = "99999";
 				Session.Answer(m => m.Text == "PROBLEM", m =>
 				{
-					message = Field<string>(m, "msgbox_text");
+					message = Session.Field<string>(m, "msgbox_text");
 					Session.FindAll<Button>(m).First().PerformClick();
 				});
 				Session.Click(f, "OK");
 			});
-			Raise(m_drop, "OnDragDrop", MailDrag("einkauf@beispiel-ag.de"));
+			Session.Raise(m_drop, "OnDragDrop", MailDrag("einkauf@beispiel-ag.de"));
 
 			Assert.Equal("Kann Einstiegsordner für Kunde [KDNR:=99999] nicht finden.\r\nBitte kontaktieren Sie Ihren Systemadministrator.", message);
 			Assert.Equal(before, ChildNames(22).Length);
@@ -111,7 +101,7 @@ namespace Tests
 		[InlineData("einkauf@beispiel-ag.de", false, 1)]
 		public void OnlyAnOutlookMailFromAKnownDomainMovesTheTree(string sender, bool outlook, int selected)
 		{
-			Raise(m_drop, "OnDragEnter", MailDrag(sender, outlook));
+			Session.Raise(m_drop, "OnDragEnter", MailDrag(sender, outlook));
 			Assert.Equal(selected, m_zone.SelectedObjectID);
 		}
 	}

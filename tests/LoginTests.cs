@@ -17,8 +17,7 @@ namespace Tests
 
 		public LoginTests()
 		{
-			IndexServerStandIn.Reset();
-			AppEngine.IXWrapperInterface = null;
+			Session.Reset();
 			// the profiles file lives in the user's application-data folder
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_configHome);
 			Directory.CreateDirectory(Path.Combine(m_configHome, "ECMCommander"));

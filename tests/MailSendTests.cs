@@ -37,11 +37,6 @@ namespace Tests
 			settings.Save();
 		}
 
-		private static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-		}
-
 		private static MailSendDialog Show(MailSendDialog dlg)
 		{
 			dlg.Show();
@@ -88,7 +83,7 @@ namespace Tests
 		/// <summary>The recipients grid as "name=status" lines, by name.</summary>
 		private static string[] Recipients(MailSendDialog dlg)
 		{
-			DataGridView grid = Session.FindAll<DataGridView>(Field<Control>(dlg, "gcRecipients")).Single();
+			DataGridView grid = Session.FindAll<DataGridView>(Session.Field<Control>(dlg, "gcRecipients")).Single();
 			return grid.Rows.Cast<DataGridViewRow>()
 				.Select(r => r.Cells["gcolUserName"].Value + "=" + r.Cells["gcolErrorText"].Value)
 				.OrderBy(s => s).ToArray();
@@ -99,7 +94,7 @@ namespace Tests
 			TabControl tabs = Session.FindAll<TabControl>(dlg).First();
 			tabs.SelectedIndex = 0;
 			tabs.SelectedIndex = 1;
-			return Field<WebView2CompatBrowser>(dlg, "webBrowser1").DocumentText;
+			return Session.Field<WebView2CompatBrowser>(dlg, "webBrowser1").DocumentText;
 		}
 
 		[Fact]
@@ -111,7 +106,7 @@ namespace Tests
 				Session.Answer(f => f == dlg, f =>
 				{
 					PickRecipient(dlg, "Buchhaltung");
-					Field<Control>(dlg, "txtSubject").Text = "Gehaltsliste";
+					Session.Field<Control>(dlg, "txtSubject").Text = "Gehaltsliste";
 					RichTextBox body = Session.FindAll<RichTextBox>(dlg).First();
 					body.Text = "Bitte ansehen:";
 					body.Select(body.TextLength, 0);
@@ -120,10 +115,10 @@ namespace Tests
 
 					Session.Answer(m => m.Text == "FRAGE", m =>
 					{
-						warning = Field<string>(m, "msgbox_text");
+						warning = Session.Field<string>(m, "msgbox_text");
 						Session.Answer(e => e.Text == "FEHLER", e =>
 						{
-							error = Field<string>(e, "msgbox_text");
+							error = Session.Field<string>(e, "msgbox_text");
 							Session.FindAll<Button>(e).First().PerformClick();
 						});
 						Session.FindAll<Button>(m).First(b => b.Text.Replace("&", "") == "Yes").PerformClick();
@@ -180,10 +175,10 @@ namespace Tests
 			SaveTemplates("Mahnung", new MailTemplate { Name = "Mahnung", Subject = "Mahnung", Recipients = new[] { "Buchhaltung" } });
 			using (MailSendDialog dlg = Show(new MailSendDialog()))
 			{
-				Assert.Equal("Mahnung", Field<Control>(dlg, "txtSubject").Text);
+				Assert.Equal("Mahnung", Session.Field<Control>(dlg, "txtSubject").Text);
 				PickRecipient(dlg, "Vertrieb");
-				Field<Control>(dlg, "txtSubject").Text = "Angebot";
-				Field<Control>(dlg, "txtEmailRecipients").Text = "chef@firma.example";
+				Session.Field<Control>(dlg, "txtSubject").Text = "Angebot";
+				Session.Field<Control>(dlg, "txtEmailRecipients").Text = "chef@firma.example";
 				Session.FindAll<RichTextBox>(dlg).First().Text = "Guten Tag";
 				Session.Answer(f => f is FormPrompt, f =>
 				{
@@ -193,7 +188,7 @@ namespace Tests
 				MenuItem(dlg, "Vorlage speichern").PerformClick();
 
 				MenuItem(dlg, "Mahnung").PerformClick();
-				Assert.Equal("Mahnung", Field<Control>(dlg, "txtSubject").Text);
+				Assert.Equal("Mahnung", Session.Field<Control>(dlg, "txtSubject").Text);
 				Assert.Equal(new[] { "Bernd Keller=OK", "Scanservice=OK" }, Recipients(dlg));
 			}
 
@@ -207,7 +202,7 @@ namespace Tests
 			SaveTemplates("Angebot", saved.MailTemplates.ToArray());
 			using (MailSendDialog dlg = Show(new MailSendDialog()))
 			{
-				Assert.Equal("Angebot", Field<Control>(dlg, "txtSubject").Text);
+				Assert.Equal("Angebot", Session.Field<Control>(dlg, "txtSubject").Text);
 				Assert.Equal(new[] { "Anna Berger=OK", "Clara Vogt=Keine Mailadresse" }, Recipients(dlg));
 				Session.Answer(f => f is SimpleManageRecordsDialog, f =>
 				{

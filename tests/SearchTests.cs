@@ -306,7 +306,7 @@ namespace Tests
 					Search(control, "Rechnung 2024-0901");
 					View(control).FocusedRowHandle = 0;
 					DataGridView grid = Session.FindAll<DataGridView>(control).First();
-					typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.F2) });
+					Session.Raise(grid, "OnKeyUp", new KeyEventArgs(Keys.F2));
 
 					Assert.True(provider.Form.Shown);
 					Assert.Equal(14, ((ELORepositoryNode)provider.Form.DataSource).ID);

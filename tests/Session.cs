@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ECMCommander.Interfaces;
 using ECMCommander.UI;
@@ -15,10 +16,16 @@ namespace Tests
 	{
 		public const string URL = "http://localhost:9090/ix-Archiv/ix";
 
-		public static UIAppEngine Login(string user = "Administrator", string password = "admin")
+		/// <summary>Fresh archive copy on the stand-in server, and no connection.</summary>
+		public static void Reset()
 		{
 			IndexServerStandIn.Reset();
 			AppEngine.IXWrapperInterface = null;
+		}
+
+		public static UIAppEngine Login(string user = "Administrator", string password = "admin")
+		{
+			Reset();
 			UIAppEngine engine = new UIAppEngine();
 			engine.Login(user, password, URL, null);
 			return engine;
@@ -48,6 +55,18 @@ namespace Tests
 		{
 			Button button = FindAll<Button>(form).First(b => b.Text == buttonText);
 			button.PerformClick();
+		}
+
+		/// <summary>Calls a control's protected On... method, as if the event had happened.</summary>
+		public static void Raise(Control control, string method, EventArgs e)
+		{
+			typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+		}
+
+		/// <summary>Reads an instance field of the object's own type, private or public.</summary>
+		public static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 		}
 
 		public static System.Collections.Generic.IEnumerable<T> FindAll<T>(Control parent) where T : Control

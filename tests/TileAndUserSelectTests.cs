@@ -31,11 +31,6 @@ namespace Tests
 			return control;
 		}
 
-		private static void Raise(Control control, string method, EventArgs e)
-		{
-			typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
-		}
-
 		// RenderTileControl
 
 		private Button[] Tiles()
@@ -91,13 +86,13 @@ namespace Tests
 					item.Selected = item.Text == "Anna Berger" || item.Text == "Buchhaltung";
 				Session.Click(f, "OK");
 			});
-			Raise(text, "OnKeyUp", new KeyEventArgs(Keys.F2));
+			Session.Raise(text, "OnKeyUp", new KeyEventArgs(Keys.F2));
 
 			Assert.Equal(new[] { 1, 102 }, select.UserIDList.OrderBy(i => i));
 			Assert.Equal(new[] { "Anna Berger", "Buchhaltung" }, select.UserNameList.OrderBy(n => n));
 			Assert.Contains("Anna Berger", text.Text);
 
-			Raise(text, "OnKeyUp", new KeyEventArgs(Keys.Delete));
+			Session.Raise(text, "OnKeyUp", new KeyEventArgs(Keys.Delete));
 			Assert.Null(select.UserIDList);
 			Assert.Empty(select.UserNameList);
 			Assert.Equal("", text.Text);

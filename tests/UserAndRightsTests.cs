@@ -141,7 +141,7 @@ namespace Tests
 				grid.Rows[1].Selected = true;
 
 				Session.Answer(f => f.Text == "FRAGE", f => Session.Click(f, answer));
-				typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
+				Session.Raise(grid, "OnKeyUp", new KeyEventArgs(Keys.Delete));
 
 				Assert.Equal(left, Column(control, "Benutzer/Gruppe"));
 				Assert.Equal(left.Length, ((ELOACLItemCollection)control.DataSource).Count);
