@@ -726,7 +726,7 @@ namespace ECMCommander.UI
                     if (types == ObjectTypes.EML)
                     {
                     }
-                    else if (types == ObjectTypes.Msg)
+                    else if (string.Compare(Path.GetExtension(filename), ".msg", true) == 0)
                     {
                         string destFilename = Path.Combine(Path.GetDirectoryName(filename),
                             Path.GetFileNameWithoutExtension(filename) + ".eml");
@@ -759,6 +759,9 @@ namespace ECMCommander.UI
             {
                 TreeNode dnode = (TreeNode)e.Data.GetData(typeof(System.Windows.Forms.TreeNode));
                 ELORepositoryNode dragNode = (ELORepositoryNode)dnode.Tag;
+                // A target never opened loads its own children first instead of keeping its
+                // placeholder beside the dropped node.
+                fillTreeNode(tnode);
                 if (e.Effect == DragDropEffects.Copy)
                 {
                     // Copy
@@ -1021,7 +1024,7 @@ namespace ECMCommander.UI
 			if (!m_enableDragDrop)
 				return;
 
-			ELORepositoryNode node = (ELORepositoryNode)tvExplorer.SelectedNode.Tag;
+			ELORepositoryNode node = (ELORepositoryNode)((TreeNode)e.Item).Tag;
 			// The archive root with ID 1 cannot be dragged.
 			if (node.ID != 1)
 			{
@@ -1213,7 +1216,7 @@ namespace ECMCommander.UI
                                 break;
                         }
 
-                        arr.Add(node.Text);
+                        arr.Add(node.Tag is ELORepositoryNode ? ((ELORepositoryNode)node.Tag).ShortName : node.Text);
                     }
 
                     arr.Reverse();
@@ -1468,7 +1471,7 @@ namespace ECMCommander.UI
 
 			for (TreeNode node = tvExplorer.SelectedNode; node != null; node = node.Parent)
 			{
-				arr.Add(node.Text);
+				arr.Add(node.Tag is ELORepositoryNode ? ((ELORepositoryNode)node.Tag).ShortName : node.Text);
 			}
 
 			if (arr.Count > 0)
@@ -1538,6 +1541,13 @@ namespace ECMCommander.UI
 					else
 						lookupElement = pathElements[i];
 					
+					// a parent loaded before the element was created is loaded again
+					if (!containsItem(foundNode, lookupElement))
+					{
+						foundNode.Nodes.Clear();
+						fillTreeNode(foundNode);
+					}
+
 					// search for treenode with key in active structure
 					TreeNode next = null;
 					foreach (TreeNode tn in foundNode.Nodes)
@@ -1601,6 +1611,7 @@ namespace ECMCommander.UI
             // The flag is raised only around BeginEdit so BeforeLabelEdit can tell a Rename call
             // from a click-started edit.
             m_omitLabelEditEvent = true;
+            tvExplorer.SelectedNode.Text = ((ELORepositoryNode)tvExplorer.SelectedNode.Tag).ShortName;
             tvExplorer.SelectedNode.BeginEdit();
             m_omitLabelEditEvent = false;
         }

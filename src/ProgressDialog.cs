@@ -42,7 +42,7 @@ namespace ECMCommander.UI
 
 		private void m_thread_ThreadFinished(object sender, System.EventArgs e)
 		{
-			Hide();
+			Close();
 		}
 
 		private void FormProgress_VisibleChanged(object sender, System.EventArgs e)

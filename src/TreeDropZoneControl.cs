@@ -203,11 +203,11 @@ namespace ECMCommander.UI
 			// Addresses need a top-level domain of two to four letters; longer ones are matched
 			// only up to four letters, or not at all.
 			System.Text.RegularExpressions.Regex emailregex =new System.Text.RegularExpressions.Regex(@"\b[A-Z0-9._%-]+@[A-Z0-9.-]+\.[A-Z]{2,4}\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-			// The mail body is decoded with the system ANSI code page and NULs become spaces, so
+			// The mail body is decoded with the system ANSI code page and NULs are dropped, so
 			// UTF-16 text with embedded zero bytes can still match.
 			string retstr = System.Text.Encoding.Default.GetString(memstream.ToArray());
 			List<string> emailaddresses = new List<string>();
-			retstr = retstr.Replace("\0", " ");
+			retstr = retstr.Replace("\0", "");
 
 
 			System.Text.RegularExpressions.MatchCollection matches = emailregex.Matches(retstr);

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
+using ECMCommander.Interfaces;
 
 namespace ECMCommander.UI
 {
@@ -18,9 +19,14 @@ namespace ECMCommander.UI
 
 		public TreeDropZoneDialog()
 		{
-			// Dialog that shows an ArchiveTree with no image list and a FilterMask of -1; it adds
-			// no behaviour beyond the designer layout.
+			// Dialog that shows an ArchiveTree with a FilterMask of -1; as in TreeDropZoneControl the
+			// tree is filled once it gets the colours and the image list after the designer layout.
 			InitializeComponent();
+			if (AppEngine.IXWrapperInterface != null)
+			{
+				arcTree.ColorList = AppEngine.IXWrapperInterface.GetColorList();
+				arcTree.ImageList = AppEngine.TreeViewImages;
+			}
 		}
 
 		/// <summary> 

@@ -158,7 +158,7 @@ namespace Tests
 		[InlineData("[part:doclinkskeys]", "<a href=\"http://h/Musterarchiv/doc/13\" target=\"_blank\">Rechnung 2024-0815 (Rechnung)</a>"
 			+ "<br/>Rechnungsnummer: 2024-0815<br/>Kundennummer: 10001<br/>Betrag: 1190,00<br/>Rechnungsdatum: 20240315<br/><br/>"
 			+ "<a href=\"http://h/folder/11\" target=\"_blank\">Musterbau GmbH (Kunde)</a>"
-			+ "<br/>Kundennummer: 10001<br/>Firmenname: Musterbau GmbH<br/>E-Mail: info@musterbau.example<br/>Ort: Berlin<br/><br/>")]
+			+ "<br/>Kundennummer: 10001<br/>Firmenname: Musterbau GmbH<br/>E-Mail: info@musterbau-gmbh.de<br/>Ort: Berlin<br/><br/>")]
 		[InlineData("[PART:Unbekannt]", "")]
 		public void DocLinkPlaceholdersBecomeLinksToTheObjects(string placeholder, string expected)
 		{

@@ -105,7 +105,6 @@ namespace EloixClient.IndexServer
                 if (m.Success)
                     at.Value = DateTime.Now.AddDays(int.Parse(m.Groups[1].Value)).ToString("yyyyMMddHHmmss");
             }
-            byte[] blank = Convert.FromBase64String((string)root.Element("blankIcon"));
             foreach (XElement e in root.Elements())
             {
                 switch (e.Name.LocalName)
@@ -160,7 +159,7 @@ namespace EloixClient.IndexServer
                             id = (int)e.Attribute("id"),
                             name = (string)e.Attribute("name"),
                             extensions = ((string)e.Attribute("ext") ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries),
-                            icon = blank,
+                            icon = Convert.FromBase64String((string)e.Attribute("icon")),
                         });
                         break;
                     case "color":

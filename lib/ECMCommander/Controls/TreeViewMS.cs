@@ -58,6 +58,9 @@ namespace ECMCommander.Controls
                 toggle(node);
                 m_lastNode = node;
             }
+            // a right-click acts on the node under the mouse, so it is selected first
+            if (e.Button == MouseButtons.Right && node != null)
+                SelectedNode = node;
             base.OnMouseDown(e);
         }
 
