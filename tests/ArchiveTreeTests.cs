@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using ECMCommander.Configuration;
 using ECMCommander.Controls;
@@ -109,9 +111,14 @@ namespace Tests
 		public void LabelsMarkReferencesLocksAndDeletedEntries()
 		{
 			ShowTree();
-			Assert.Equal("[L] Rechnung 2024-0815", Child(Open(30, 33), 13).Text);
+			TreeNode reference = Child(Open(30, 33), 13);
+			Assert.Equal("[L] Rechnung 2024-0815", reference.Text);
 			Assert.Equal("[Clara Vogt] Rechnung 2024-0901", Child(Open(10, 11, 12), 14).Text);
 			Assert.Equal("Altkunde Schulz KG [gelöscht]", Child(Open(10), 26).Text);
+
+			m_tv.SelectedNode = reference;
+			Assert.Equal(D + "Verwaltung" + D + "Buchhaltung" + D + "Rechnung 2024-0815", m_tree.ArcPath);
+			Assert.Equal("Musterarchiv/Verwaltung/Buchhaltung/Rechnung 2024-0815", m_tree.GetArcPath("/"));
 		}
 
 		[Fact]
@@ -126,6 +133,8 @@ namespace Tests
 			projekte.Expand();
 			Assert.Equal("Type2_0", Child(projekte, 41).ImageKey);
 			Assert.Equal("Type2_1", Child(projekte, 44).ImageKey);
+			Func<string, System.Drawing.Color> colour = key => ((System.Drawing.Bitmap)m_tv.ImageList.Images[key]).GetPixel(8, 8);
+			Assert.NotEqual(colour("Type256_0"), colour("Type2_0"));
 		}
 
 		[Fact]
@@ -161,16 +170,17 @@ namespace Tests
 		}
 
 		[Fact]
-		public void RenameWritesTheEditedLabel()
+		public void RenameEditsAndWritesTheNameNotTheLabel()
 		{
 			ShowTree();
-			TreeNode node = Child(Open(40, 41), 42);
+			TreeNode node = Child(Open(40, 41), 20);
 			m_tv.SelectedNode = node;
 			m_tree.Rename();
 			TextBox editor = Session.FindAll<TextBox>(m_tv).FirstOrDefault(t => t.Visible);
-			editor.Text = "Bauzeitenplan 2025";
+			Assert.Equal("Rahmenvertrag Wartung", editor.Text);
+			editor.Text += " neu";
 			node.EndEdit(false);
-			Assert.Equal("Bauzeitenplan 2025", Server(42).name);
+			Assert.Equal("Rahmenvertrag Wartung neu", Server(20).name);
 		}
 
 		[Theory]
@@ -198,7 +208,10 @@ namespace Tests
 			try
 			{
 				ShowTree();
-				m_tree.GotoId("20");
+				TreeNode halle = Open(40, 41);
+				halle.Expand();
+				TreeNode node = Child(halle, 20);
+				Session.Raise(m_tv, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, node.Bounds.X + 2, node.Bounds.Y + 2, 0));
 				m_tree.EditElement();
 				Assert.True(provider.Form.Shown);
 				Assert.Equal("Rahmenvertrag Wartung", ((ELORepositoryNode)provider.Form.DataSource).ShortName);
@@ -234,14 +247,49 @@ namespace Tests
 			ShowTree();
 			TreeNode dragged = Child(Open(10, 11, 15), 18);
 			TreeNode target = Open(30, 35);
-			target.Expand();
 			m_tree.HandleDragDrop(target, Drag(new DataObject(dragged), effect));
 
 			bool move = effect == DragDropEffects.Move;
 			Assert.Equal(move ? 35 : 15, Server(18).parentId);
 			Assert.Contains(18, ServerChildren(35));
 			Assert.Equal(!move, ServerChildren(15).Contains(18));
-			Assert.Contains(target.Nodes.Cast<TreeNode>(), n => ((ELORepositoryNode)n.Tag).ID == 18);
+			target.Expand();
+			Assert.Equal(new[] { 18, 36 }, target.Nodes.Cast<TreeNode>().Select(n => ((ELORepositoryNode)n.Tag).ID).OrderBy(i => i));
+		}
+
+		[Fact]
+		public void TheDraggedNodeIsDraggedAndTheRootNever()
+		{
+			ShowTree();
+			TreeNode root = m_tv.Nodes[0];
+			m_tv.SelectedNode = root;
+			Assert.True(Drags(root.Nodes[0]));
+			m_tv.SelectedNode = root.Nodes[0];
+			Assert.False(Drags(root));
+		}
+
+		/// <summary>
+		/// Starts to drag the node as the mouse does and tells whether a drag began; Mono's drag loop
+		/// takes no timer ticks, so a button-up posted from another thread ends it.
+		/// </summary>
+		private bool Drags(TreeNode node)
+		{
+			bool started = false;
+			m_tree.QueryContinueDrag += (s, e) => started = true;
+			IntPtr handle = m_tv.Handle;
+			Assembly forms = typeof(Form).Assembly;
+			MethodInfo post = forms.GetType("System.Windows.Forms.XplatUI").GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+				.First(m => m.Name == "PostMessage" && m.GetParameters().Length == 4);
+			Thread release = new Thread(() =>
+			{
+				Thread.Sleep(300);
+				post.Invoke(null, new object[] { handle, Enum.ToObject(forms.GetType("System.Windows.Forms.Msg"), 0x202), IntPtr.Zero, IntPtr.Zero });
+			});
+			release.Start();
+			typeof(TreeView).GetMethod("OnItemDrag", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m_tv, new object[] { new ItemDragEventArgs(MouseButtons.Left, node) });
+			release.Join();
+			Application.DoEvents();
+			return started;
 		}
 
 		[Theory]
@@ -272,6 +320,7 @@ namespace Tests
 			try
 			{
 				m_tree.HandleDragDrop(target, Drag(new DataObject(DataFormats.FileDrop, new[] { file }), DragDropEffects.Copy));
+				Assert.True(m_host.Enabled);
 			}
 			finally
 			{
@@ -306,7 +355,7 @@ namespace Tests
 			Assert.Equal(convert, head.Contains("Subject:"));
 		}
 
-		/// <summary>The formats a mail client offers for one dragged mail.</summary>
+		/// <summary>The formats Outlook offers for one dragged mail.</summary>
 		private static DataObject MailDrop(string fileName, byte[] content)
 		{
 			byte[] descriptor = new byte[4 + 592];
@@ -315,6 +364,7 @@ namespace Tests
 			DataObject data = new DataObject();
 			data.SetData("FileGroupDescriptorW", new MemoryStream(descriptor));
 			data.SetData("FileContents", new MemoryStream(content));
+			data.SetData("RenPrivateMessages", new MemoryStream(new byte[4]));
 			return data;
 		}
 	

@@ -6,7 +6,10 @@ using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using ECMCommander.Interfaces;
+using ECMCommander.Controls;
 using ECMCommander.UI;
+using EloixClient.IndexServer;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
 using Xunit;
 
@@ -32,15 +35,18 @@ namespace Tests
 			m_host.Dispose();
 		}
 
-		/// <summary>What a mail client offers for one dragged mail (outlook: with its private formats).</summary>
-		private static DragEventArgs MailDrag(string sender, bool outlook = true)
+		/// <summary>
+		/// What a mail client offers for one dragged mail (outlook: with its private formats), an .eml from
+		/// the sender or the given .msg.
+		/// </summary>
+		private static DragEventArgs MailDrag(string sender, bool outlook = true, byte[] msg = null)
 		{
 			byte[] descriptor = new byte[4 + 592];
 			BitConverter.GetBytes(1).CopyTo(descriptor, 0);
-			Encoding.Unicode.GetBytes("Bestellung.eml").CopyTo(descriptor, 4 + 72);
+			Encoding.Unicode.GetBytes(msg == null ? "Bestellung.eml" : "Bestellung.msg").CopyTo(descriptor, 4 + 72);
 			DataObject data = new DataObject();
 			data.SetData("FileGroupDescriptorW", new MemoryStream(descriptor));
-			data.SetData("FileContents", new MemoryStream(Encoding.ASCII.GetBytes("From: Einkauf <" + sender + ">\r\nSubject: Bestellung\r\n\r\n12 Ventile")));
+			data.SetData("FileContents", new MemoryStream(msg ?? Encoding.ASCII.GetBytes("From: Einkauf <" + sender + ">\r\nSubject: Bestellung\r\n\r\n12 Ventile")));
 			if (outlook)
 				data.SetData("RenPrivateMessages", new MemoryStream(new byte[4]));
 			return new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
@@ -75,6 +81,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ADropIntoANewCategoryFilesIntoTheFolderItCreates()
+		{
+			Session.Raise(m_drop, "OnDragEnter", MailDrag("einkauf@beispiel-ag.de"));
+			Session.Answer(f => f is DataLookupCategoryDialog, f =>
+			{
+				Session.Field<TextBox>(f, "txtRecordId").Text = "10002";
+				Session.Field<ComboBox>(f, "cmbCategory").Text = "Angebote";
+				Session.Click(f, "OK");
+			});
+			Session.Raise(m_drop, "OnDragDrop", MailDrag("einkauf@beispiel-ag.de"));
+
+			Assert.Equal("Angebote", m_zone.ArchiveTree.SelectedNode.ShortName);
+			Assert.Equal(new[] { "Bestellung" }, ChildNames(m_zone.SelectedObjectID));
+		}
+
+		[Fact]
 		public void ADropForAnUnknownRecordShowsItsMessageAndFilesNothing()
 		{
 			m_zone.ArchiveTree.GotoId("21");
@@ -103,6 +125,29 @@ namespace Tests
 		{
 			Session.Raise(m_drop, "OnDragEnter", MailDrag(sender, outlook));
 			Assert.Equal(selected, m_zone.SelectedObjectID);
+		}
+
+		[Fact]
+		public void AnOutlookMsgLeadsToItsSendersFolder()
+		{
+			IXServicePortIFAuth ix = ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer;
+			DocVersion version = ix.checkoutDoc("16").docs[0];
+			Session.Raise(m_drop, "OnDragEnter", MailDrag(null, true, ix.readDocumentContent(version.id, 0, (int)version.size)));
+			Assert.Equal(11, m_zone.SelectedObjectID);
+		}
+
+		[Fact]
+		public void TheDialogShowsTheArchiveWithItsColours()
+		{
+			using (TreeDropZoneDialog dialog = new TreeDropZoneDialog())
+			{
+				dialog.Show();
+				TreeNode root = Session.FindAll<TreeViewMS>(dialog).Single().Nodes.Cast<TreeNode>().Single();
+				TreeNode kunden = root.Nodes[0];
+				kunden.Expand();
+				Assert.Equal("Musterarchiv", root.Text);
+				Assert.Contains("Musterbau GmbH", kunden.Nodes.Cast<TreeNode>().Select(n => n.Text));
+			}
 		}
 	}
 }
