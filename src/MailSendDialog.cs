@@ -469,10 +469,7 @@ namespace ECMCommander.UI
             mt.Recipients=usernames.ToArray();
             mt.Subject=(string)txtSubject.EditValue;
             mt.Name = m_currentTemplate != null ? m_currentTemplate.Name : null;
-            // AdditionalRecipients is taken from the last applied or saved template, not from
-            // txtEmailRecipients, so edits made to that field in the dialog are not sent. With no
-            // current template it is null.
-            mt.AdditionalRecipients = m_currentTemplate != null ? m_currentTemplate.AdditionalRecipients : null;
+            mt.AdditionalRecipients = (string)txtEmailRecipients.EditValue;
 
         	
             // Matches placeholders such as [PART:DocLinks] case-insensitively. An unknown part

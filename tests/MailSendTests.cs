@@ -107,6 +107,7 @@ namespace Tests
 				{
 					PickRecipient(dlg, "Buchhaltung");
 					Session.Field<Control>(dlg, "txtSubject").Text = "Gehaltsliste";
+					Session.Field<Control>(dlg, "txtEmailRecipients").Text = "chef@firma.example";
 					RichTextBox body = Session.FindAll<RichTextBox>(dlg).First();
 					body.Text = "Bitte ansehen:";
 					body.Select(body.TextLength, 0);
@@ -127,6 +128,7 @@ namespace Tests
 				});
 				Assert.Equal(DialogResult.OK, dlg.ShowDialog());
 				Assert.Equal(new[] { "Bernd Keller=OK", "Scanservice=Kein Leserecht" }, Recipients(dlg));
+				Assert.Equal("chef@firma.example", Session.Field<MailTemplate>(dlg, "m_effectiveTemplate").AdditionalRecipients);
 			}
 
 			Assert.Contains("Bitte ansehen:<a href=\"http://localhost/doc/32\" target=\"_blank\">Gehaltsliste 2024 (Freie Eingabe)</a><br/>", preview);
