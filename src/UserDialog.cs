@@ -103,7 +103,7 @@ namespace ECMCommander.UI
 					m_selected.Add(user);
 				}
 			}
-			if (!MultiSelect && m_selected.Count > 1)
+			if (!MultiSelect && !ShowSelectionWindow && m_selected.Count > 1)
 			{
 				m_selected.RemoveRange(1, m_selected.Count - 1);
 			}
@@ -160,11 +160,11 @@ namespace ECMCommander.UI
 		}
 
 		/// <summary>
-		/// Adds the user to the selection; without MultiSelect it replaces the selection.
+		/// Adds the user to the selection; without MultiSelect and selection window it replaces the selection.
 		/// </summary>
 		private void select(ELOUserInfo user)
 		{
-			if (!MultiSelect)
+			if (!MultiSelect && !ShowSelectionWindow)
 			{
 				m_selected.Clear();
 			}

@@ -174,7 +174,7 @@ namespace Tests
 		[Fact]
 		public void ATemplateIsSavedAppliedFromTheMenuAndManaged()
 		{
-			SaveTemplates("Mahnung", new MailTemplate { Name = "Mahnung", Subject = "Mahnung", Recipients = new[] { "Buchhaltung" } });
+			SaveTemplates("Mahnung", new MailTemplate { Name = "Mahnung", Subject = "Mahnung", Recipients = new[] { "Buchhaltung", "Administrator" } });
 			using (MailSendDialog dlg = Show(new MailSendDialog()))
 			{
 				Assert.Equal("Mahnung", Session.Field<Control>(dlg, "txtSubject").Text);
@@ -191,13 +191,13 @@ namespace Tests
 
 				MenuItem(dlg, "Mahnung").PerformClick();
 				Assert.Equal("Mahnung", Session.Field<Control>(dlg, "txtSubject").Text);
-				Assert.Equal(new[] { "Bernd Keller=OK", "Scanservice=OK" }, Recipients(dlg));
+				Assert.Equal(new[] { "Administrator=OK", "Bernd Keller=OK", "Scanservice=OK" }, Recipients(dlg));
 			}
 
 			UserSettings saved = UserSettings.GetDefault();
 			Assert.Equal("Mahnung", saved.LastMailTemplate);
 			MailTemplate angebot = saved.MailTemplates.GetByName("Angebot");
-			Assert.Equal(new[] { "Vertrieb" }, angebot.Recipients);
+			Assert.Equal(new[] { "Buchhaltung", "Administrator", "Vertrieb" }, angebot.Recipients);
 			Assert.Equal("chef@firma.example", angebot.AdditionalRecipients);
 			Assert.Contains("Guten Tag", angebot.HtmlText);
 
@@ -205,7 +205,7 @@ namespace Tests
 			using (MailSendDialog dlg = Show(new MailSendDialog()))
 			{
 				Assert.Equal("Angebot", Session.Field<Control>(dlg, "txtSubject").Text);
-				Assert.Equal(new[] { "Anna Berger=OK", "Clara Vogt=Keine Mailadresse" }, Recipients(dlg));
+				Assert.Equal(new[] { "Administrator=OK", "Anna Berger=OK", "Bernd Keller=OK", "Clara Vogt=Keine Mailadresse", "Scanservice=OK" }, Recipients(dlg));
 				Session.Answer(f => f is SimpleManageRecordsDialog, f =>
 				{
 					ListBox list = Session.FindAll<ListBox>(f).Single();
