@@ -120,6 +120,7 @@ namespace ECMCommander.UI {
             }
             set {
                 m_userInfo = new ELOUserInfo[] { value };
+                m_userIDList = new int[] { value.ID };
                 refreshDisplay();
             }
         }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using ECMCommander.Interfaces;
 using ECMCommander.UI;
 using ECMCommander.UI.WebView.Gen2;
 using Sysworx.Runtime.Wrappers.ECM.Flows;
@@ -141,6 +142,9 @@ namespace Tests
 			Session.FindAll<SimpleButton>(select).Single().PerformClick();
 			Assert.Equal(new[] { "Clara Vogt" }, selected);
 			Assert.Equal(new[] { 3 }, select.UserIDList);
+
+			select.UserInfo = AppEngine.IXWrapperInterface.CurrentUser;
+			Assert.Equal(0, select.UserID);
 		}
 	}
 }
