@@ -96,9 +96,7 @@ namespace Example
 				case "UserSelectControl":
 					return new UserSelectControl { MultiSelect = true };
 				case "SearchResultsControl":
-					SearchResultsControl search = new SearchResultsControl();
-					search.SelectedItemChanged += (s, item) => { };
-					return search;
+					return new SearchResultsControl();
 				case "WorkflowOverviewDialog":
 					return CreateWorkflowOverview();
 				case "UserManagerDialog":

@@ -755,10 +755,10 @@ namespace ECMCommander.UI
                     IKeywordingForm kwDialog = AppEngine.KeywordingFormProvider.GetInstance();
 
                     ReadNodeFlags readFlags = ReadNodeFlags.GetIds | ReadNodeFlags.GetFormAndKeywords | ReadNodeFlags.GetAclItems | ReadNodeFlags.GetMaskProperties | ReadNodeFlags.GetKeywords | ReadNodeFlags.GetNoteHd;
-                    // This uses SelectedNode, which comes from the last focus change and is filled
-                    // only while SelectedItemChanged has a subscriber.
+                    // This reads the focused row's node, so it works whether or not
+                    // SelectedItemChanged has a subscriber.
                     ELORepositoryNode repNode =
-                        AppEngine.IXWrapperInterface.ReadNode(this.SelectedNode.GUID, readFlags);
+                        AppEngine.IXWrapperInterface.ReadNode(((ELORepositoryNode)gridView1.GetFocusedRow()).GUID, readFlags);
 
                     kwDialog.DataSource = repNode;
 

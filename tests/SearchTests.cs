@@ -298,7 +298,6 @@ namespace Tests
 			using (Form host = new Form())
 			{
 				SearchResultsControl control = Open(host);
-				control.SelectedItemChanged += (s, item) => { };
 				FormProvider provider = new FormProvider();
 				AppEngine.KeywordingFormProvider = provider;
 				try
