@@ -38,8 +38,16 @@ namespace Example
 			}
 			else
 			{
-				new UIAppEngine().Login(args.Length > 2 ? args[2] : DefaultUser, args.Length > 3 ? args[3] : DefaultPassword,
-					args.Length > 1 ? args[1] : DefaultURL, null);
+				try
+				{
+					new UIAppEngine().Login(args.Length > 2 ? args[2] : DefaultUser, args.Length > 3 ? args[3] : DefaultPassword,
+						args.Length > 1 ? args[1] : DefaultURL, null);
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(ex.Message, "Anmeldung fehlgeschlagen", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return 1;
+				}
 			}
 			object shown = Create(name);
 			if (shown is Form)
