@@ -342,30 +342,15 @@ namespace Tests
 		{
 			ShowTree(t => t.ConvertMSGToEML = convert);
 			IXServicePortIFAuth ix = ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer;
-			DocVersion version = ix.checkoutDoc("16").docs[0];
-			byte[] msg = ix.readDocumentContent(version.id, 0, (int)version.size);
 			TreeNode target = Open(40, 41);
 			target.Expand();
-			m_tree.HandleDragDrop(target, Drag(MailDrop("Anfrage Wartung.msg", msg), DragDropEffects.Copy));
+			m_tree.HandleDragDrop(target, Drag(Session.MailData("Anfrage Wartung.msg", Session.Content("16")), DragDropEffects.Copy));
 
 			Sord stored = ServerChildren(41).Select(Server).Single(s => s.name == "Anfrage Wartung");
 			DocVersion archived = ix.checkoutDoc(stored.id.ToString()).docs[0];
 			Assert.Equal(ext, archived.ext);
 			string head = Encoding.UTF8.GetString(ix.readDocumentContent(archived.id, 0, 200));
 			Assert.Equal(convert, head.Contains("Subject:"));
-		}
-
-		/// <summary>The formats Outlook offers for one dragged mail.</summary>
-		private static DataObject MailDrop(string fileName, byte[] content)
-		{
-			byte[] descriptor = new byte[4 + 592];
-			BitConverter.GetBytes(1).CopyTo(descriptor, 0);
-			Encoding.Unicode.GetBytes(fileName).CopyTo(descriptor, 4 + 72);
-			DataObject data = new DataObject();
-			data.SetData("FileGroupDescriptorW", new MemoryStream(descriptor));
-			data.SetData("FileContents", new MemoryStream(content));
-			data.SetData("RenPrivateMessages", new MemoryStream(new byte[4]));
-			return data;
 		}
 	
 		[Fact]

@@ -116,12 +116,6 @@ namespace Tests
 			return Path.Combine(m_cache, objId + "_" + work.md5 + ext);
 		}
 
-		private byte[] Content(string objId)
-		{
-			DocVersion work = m_ix.checkoutDoc(objId).docs.First(d => d.workVersion);
-			return m_ix.readDocumentContent(work.id, 0, (int)work.size);
-		}
-
 		[Fact]
 		public void ADocumentIsDownloadedIntoTheCacheWithProgress()
 		{
@@ -130,7 +124,7 @@ namespace Tests
 			download.VisualizedDownloadDocument("13", ref file);
 
 			Assert.Equal(CacheName("13", ".pdf"), file);
-			Assert.Equal(Content("13"), File.ReadAllBytes(file));
+			Assert.Equal(Session.Content("13"), File.ReadAllBytes(file));
 			Assert.StartsWith("100% von ", Session.FindAll<ProgressPanel>(download).Single().Description);
 		}
 
@@ -146,7 +140,7 @@ namespace Tests
 			download.VisualizedDownloadDocument(docId, ref file);
 
 			Assert.Equal(CacheName(objId, ext), file);
-			Assert.Equal(cached ? System.Text.Encoding.ASCII.GetBytes("cached") : Content(objId), File.ReadAllBytes(file));
+			Assert.Equal(cached ? System.Text.Encoding.ASCII.GetBytes("cached") : Session.Content(objId), File.ReadAllBytes(file));
 		}
 
 		[Fact]

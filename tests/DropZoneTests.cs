@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -8,8 +7,6 @@ using DevExpress.XtraEditors;
 using ECMCommander.Interfaces;
 using ECMCommander.Controls;
 using ECMCommander.UI;
-using EloixClient.IndexServer;
-using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
 using Xunit;
 
@@ -41,14 +38,8 @@ namespace Tests
 		/// </summary>
 		private static DragEventArgs MailDrag(string sender, bool outlook = true, byte[] msg = null)
 		{
-			byte[] descriptor = new byte[4 + 592];
-			BitConverter.GetBytes(1).CopyTo(descriptor, 0);
-			Encoding.Unicode.GetBytes(msg == null ? "Bestellung.eml" : "Bestellung.msg").CopyTo(descriptor, 4 + 72);
-			DataObject data = new DataObject();
-			data.SetData("FileGroupDescriptorW", new MemoryStream(descriptor));
-			data.SetData("FileContents", new MemoryStream(msg ?? Encoding.ASCII.GetBytes("From: Einkauf <" + sender + ">\r\nSubject: Bestellung\r\n\r\n12 Ventile")));
-			if (outlook)
-				data.SetData("RenPrivateMessages", new MemoryStream(new byte[4]));
+			DataObject data = Session.MailData(msg == null ? "Bestellung.eml" : "Bestellung.msg",
+				msg ?? Encoding.ASCII.GetBytes("From: Einkauf <" + sender + ">\r\nSubject: Bestellung\r\n\r\n12 Ventile"), outlook);
 			return new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
 		}
 
@@ -130,9 +121,7 @@ namespace Tests
 		[Fact]
 		public void AnOutlookMsgLeadsToItsSendersFolder()
 		{
-			IXServicePortIFAuth ix = ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer;
-			DocVersion version = ix.checkoutDoc("16").docs[0];
-			Session.Raise(m_drop, "OnDragEnter", MailDrag(null, true, ix.readDocumentContent(version.id, 0, (int)version.size)));
+			Session.Raise(m_drop, "OnDragEnter", MailDrag(null, true, Session.Content("16")));
 			Assert.Equal(11, m_zone.SelectedObjectID);
 		}
 

@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ECMCommander.Interfaces;
 using ECMCommander.UI;
 using EloixClient.IndexServer;
+using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -48,6 +50,28 @@ namespace Tests
 				answer(form);
 			};
 			timer.Start();
+		}
+
+		/// <summary>The content of a document's work version on the server.</summary>
+		public static byte[] Content(string objId)
+		{
+			IXServicePortIFAuth ix = ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer;
+			DocVersion work = ix.checkoutDoc(objId).docs.First(d => d.workVersion);
+			return ix.readDocumentContent(work.id, 0, (int)work.size);
+		}
+
+		/// <summary>What a mail client offers for one dragged mail (outlook: with Outlook's private formats).</summary>
+		public static DataObject MailData(string fileName, byte[] content, bool outlook = true)
+		{
+			byte[] descriptor = new byte[4 + 592];
+			BitConverter.GetBytes(1).CopyTo(descriptor, 0);
+			System.Text.Encoding.Unicode.GetBytes(fileName).CopyTo(descriptor, 4 + 72);
+			DataObject data = new DataObject();
+			data.SetData("FileGroupDescriptorW", new MemoryStream(descriptor));
+			data.SetData("FileContents", new MemoryStream(content));
+			if (outlook)
+				data.SetData("RenPrivateMessages", new MemoryStream(new byte[4]));
+			return data;
 		}
 
 		/// <summary>Clicks the button with the given text on a form.</summary>
