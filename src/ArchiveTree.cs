@@ -287,6 +287,7 @@ namespace ECMCommander.UI
 		private void fillTree()
 		{
 			tvExplorer.Nodes.Clear();
+			ELOClipboardManager.GetCurrent().ItemAdded -= new ClipboardItemEventHandler(clipboard_ItemAdded);
 
             // With several repository profiles the tree shows one "Repositories" root with a
             // lazily loaded node per profile instead of a single archive, and RootObjectID and
@@ -333,8 +334,8 @@ namespace ECMCommander.UI
                     rootObjectIDs[i++] = entry.ObjectID;
                 }
 
-                // The handler is added on every fillTree in clipboard mode, so refilling more than
-                // once makes each new clipboard entry appear once per subscription.
+                // fillTree removed the handler first, so it is subscribed once and only in
+                // clipboard mode.
                 clipBoard.ItemAdded += new ClipboardItemEventHandler(clipboard_ItemAdded);
             }
 
@@ -626,7 +627,7 @@ namespace ECMCommander.UI
 
 		private void tvExplorer_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
 		{
-			ELORepositoryNode node = (ELORepositoryNode)tvExplorer.SelectedNode.Tag;
+			ELORepositoryNode node = tvExplorer.SelectedNode.Tag as ELORepositoryNode;
 			if (node != null)
 			{
 				if (node.ID == 1)
@@ -641,6 +642,8 @@ namespace ECMCommander.UI
 					e.CancelEdit = true;
 				}
 			}
+			else // profile nodes are not renamed either
+				e.CancelEdit = true;
 		}
 
 		private void tvExplorer_DragEnter(object sender, DragEventArgs e)
@@ -940,17 +943,15 @@ namespace ECMCommander.UI
 
                 // not currently selected treeview node
                 if (!tvExplorer.SelectedNode.Equals(tnode))
-                {
                     tvExplorer.SelectedNode = tnode;
 
-                    // check folder tree to prevent loops
-                    for (; tnode != null; tnode = tnode.Parent)
-                        if (dnode.Equals(tnode))
-                        {
-                            e.Effect = DragDropEffects.None; // no loop!
-                            break;
-                        }
-                }
+                // check folder tree to prevent loops
+                for (; tnode != null; tnode = tnode.Parent)
+                    if (dnode.Equals(tnode))
+                    {
+                        e.Effect = DragDropEffects.None; // no loop!
+                        break;
+                    }
             }
             else if
                 (e.Data.GetDataPresent(DataFormats.FileDrop, true) ||
@@ -1024,9 +1025,9 @@ namespace ECMCommander.UI
 			if (!m_enableDragDrop)
 				return;
 
-			ELORepositoryNode node = (ELORepositoryNode)((TreeNode)e.Item).Tag;
-			// The archive root with ID 1 cannot be dragged.
-			if (node.ID != 1)
+			ELORepositoryNode node = ((TreeNode)e.Item).Tag as ELORepositoryNode;
+			// The archive root with ID 1 and profile nodes cannot be dragged.
+			if (node != null && node.ID != 1)
 			{
 				DoDragDrop(e.Item, DragDropEffects.All);
 			}
@@ -1516,8 +1517,8 @@ namespace ECMCommander.UI
 		
 		public void GotoPath(string arcPath, bool lookupElements = true)
 		{
-			// Element 0 is taken as the first top-level node; each later element is matched among
-			// the children of the node found before it.
+			// Element 0 is taken as the first top-level node (with several profiles, an archive
+			// root); each later element is matched among the children of the node found before it.
 			string[] pathElements = arcPath.Split(ELOIXWrapper.ELODelimiter[0]);
 			TreeNode foundNode = null;
 
@@ -1527,6 +1528,16 @@ namespace ECMCommander.UI
 				if (i == 0)
 				{
 					foundNode = tvExplorer.Nodes[0];
+					// With several profiles the path starts at the archive root of the selected
+					// node's profile, or of the first profile when none is selected.
+					if (foundNode.Tag is RepositoryProfileNode)
+					{
+						TreeNode profileNode = foundNode.Nodes[0];
+						for (TreeNode tn = tvExplorer.SelectedNode; tn != null && tn != foundNode; tn = tn.Parent)
+							profileNode = tn;
+						fillTreeNode(profileNode);
+						foundNode = profileNode.Nodes[0];
+					}
 					if (!foundNode.IsExpanded)
 						foundNode.Expand();
 				}

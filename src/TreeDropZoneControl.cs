@@ -113,8 +113,8 @@ namespace ECMCommander.UI
 					Screen screen = Screen.FromControl(this);
 					//Panel
 					panel1.Visible = true;
-					Left = screen.WorkingArea.Width - Width;
-					Top	= screen.WorkingArea.Height - Height;
+					Left = screen.WorkingArea.Right - Width;
+					Top	= screen.WorkingArea.Bottom - Height;
 				}
 				else
 				{
@@ -336,8 +336,10 @@ namespace ECMCommander.UI
 					{
 						System.Diagnostics.Process.Start(url);
 					}
-					catch(System.Exception)
-					{}
+					catch(System.Exception ex)
+					{
+						XtraMessageBox.Show(ex.Message,"PROBLEM",MessageBoxButtons.OK, MessageBoxIcon.Error);
+					}
 				}
 			}
 		}

@@ -306,6 +306,7 @@ namespace Tests
 			System.Drawing.Point p = m_tv.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + 2));
 			DragEventArgs e = new DragEventArgs(new DataObject(dragged), 1, p.X, p.Y, DragDropEffects.All, DragDropEffects.None);
 			Session.Raise(m_tv, "OnDragOver", e);
+			Session.Raise(m_tv, "OnDragOver", e); // now over the selected node
 			Assert.Equal(expected, e.Effect);
 		}
 
@@ -422,6 +423,13 @@ namespace Tests
 
 			m_tv.SelectedNode = verwaltung.Nodes[0];
 			Assert.Equal(second, asked.Last());
+			m_tree.GotoId("30");
+			Assert.Same(verwaltung, m_tv.SelectedNode);
+
+			m_tv.SelectedNode = secondNode;
+			secondNode.BeginEdit();
+			Assert.False(secondNode.IsEditing);
+			Assert.False(Drags(secondNode));
 		}
 
 		private static IELOIXWrapper ConnectAnna(string url)
