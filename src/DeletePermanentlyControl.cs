@@ -52,6 +52,9 @@ namespace ECMCommander.UI
             bool okCanceled = true;
             if (result == DialogResult.OK)
             {
+                // An empty date starts nothing and keeps the dialog open until one is chosen.
+                if (dtDeleteUntilDate.EditValue == null)
+                    return false;
                 EloixClient.IndexServer.DeleteOptions o = new EloixClient.IndexServer.DeleteOptions();
                 // Only the date part is sent, as yyyyMMdd; for example 3 March 2024 becomes
                 // "20240303".
@@ -72,7 +75,8 @@ namespace ECMCommander.UI
                     ELOJobManager.AddJob(stateholder);
                 }
             }
-            // Always true, so the dialog closes even when the cleanup did not start.
+            // True once a date is set, so the dialog closes even when the server did not start
+            // the cleanup.
             return okCanceled;
         }
 

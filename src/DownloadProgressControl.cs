@@ -61,8 +61,10 @@ namespace ECMCommander.UI
 			{
 				throw e;
 			}
-
-			Visible = false;
+			finally
+			{
+				Visible = false;
+			}
 		}
 		public bool RefreshStatus(long bytesTransferred, long bytesTotal)
 		{

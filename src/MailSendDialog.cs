@@ -515,9 +515,8 @@ namespace ECMCommander.UI
 					// base must end with the separator the link format needs.
 					if (node.Type<254 && !string.IsNullOrEmpty(DocUrlBaseFolder)) urlBase=DocUrlBaseFolder;
 					string url=urlBase + oid;
-                    // The check is case-insensitive but Replace is case-sensitive, so only the
-                    // exact lowercase "{arcname}" is substituted.
-                    if (url.ToLower().Contains("{arcname}")) url=url.Replace("{arcname}",arcName);
+                    // The "{arcname}" placeholder is substituted in any case.
+                    if (url.ToLower().Contains("{arcname}")) url=System.Text.RegularExpressions.Regex.Replace(url,@"\{arcname\}",m => arcName,System.Text.RegularExpressions.RegexOptions.IgnoreCase);
     				// URL, title and mask name are HTML-encoded because they are pasted into the
     				// mail's HTML body.
     				sb.AppendFormat("<a href=\"{0}\" target=\"_blank\">{1} ({2})</a>",WebUtility.HtmlEncode(url), WebUtility.HtmlEncode(title),WebUtility.HtmlEncode(node.MaskName));

@@ -143,7 +143,8 @@ namespace ECMCommander.UI
             this.gcolAction = new GridColumn();
             this.gcolObjectNr = new GridColumn();
             this.gcolComment = new GridColumn();
-            this.barManager1 = new BarManager();
+            this.components = new Container();
+            this.barManager1 = new BarManager(this.components);
             this.bar1 = new Bar();
             this.txtObjectID = new BarEditItem();
             this.repositoryItemTextEdit1 = new RepositoryItemTextEdit();

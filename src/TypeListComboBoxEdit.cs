@@ -24,21 +24,20 @@ namespace ECMCommander.UI
 		}
 		public static void AttachItems(DevExpress.XtraEditors.ImageComboBoxEdit edit)
 		{
-			// Items are cleared first so repeated calls do not stack duplicate entries.
-			edit.Properties.Items.Clear();
-
 			edit.Properties.SmallImages = AppEngine.TreeViewImages;
 			edit.Properties.LargeImages = AppEngine.TreeViewImages;
 			edit.Properties.AddImages(AppEngine.TreeViewImages);
+			// Items are cleared after AddImages, which adds an item per image, so only the types
+			// are offered and repeated calls do not stack duplicate entries.
+			edit.Properties.Items.Clear();
 			edit.Properties.Items.AddRange(getItems());
 		}
 		public static void AttachItems(RepositoryItemImageComboBox cb)
 		{
-			cb.Items.Clear();
-			
 			cb.SmallImages = AppEngine.TreeViewImages;
 			cb.LargeImages = AppEngine.TreeViewImages;
 			cb.AddImages(AppEngine.TreeViewImages);
+			cb.Items.Clear();
 			cb.Items.AddRange(getItems());
 		}
 		private static List<ImageComboBoxItem> getItems()

@@ -119,8 +119,9 @@ namespace ECMCommander.UI {
                 return ( m_userInfo == null || m_userInfo.Length == 0 ) ? null : m_userInfo[0];
             }
             set {
-                m_userInfo = new ELOUserInfo[] { value };
-                m_userIDList = new int[] { value.ID };
+                // null clears the selection.
+                m_userInfo = value == null ? null : new ELOUserInfo[] { value };
+                m_userIDList = value == null ? null : new int[] { value.ID };
                 refreshDisplay();
             }
         }
@@ -166,7 +167,11 @@ namespace ECMCommander.UI {
                     } else
                         m_userInfo = null;
                 } catch ( Exception ) {
-                    
+                    // A failed lookup clears the selection, so ids and names stay parallel, and
+                    // the caller learns of the failure.
+                    m_userIDList = null;
+                    m_userInfo = null;
+                    throw;
                 } finally {
                     // This runs in finally so the text box shows whatever m_userInfo holds, even
                     // when the lookup throws.

@@ -188,6 +188,7 @@ namespace ECMCommander.UI
                 for ( int i = 0; i < keyNames.Length; ++i )
                     if ( !dataSources.Contains( keyNames[i] ) )
                         dataSources.Add( keyNames[i] );
+                baseKey.Close();
             }
             dataSources.Sort();
 
@@ -220,6 +221,7 @@ namespace ECMCommander.UI
                     rk = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey( key );
                     if ( rk != null ) {
                         string type = (string)rk.GetValue( "" );
+                        rk.Close();
                         if ( string.IsNullOrEmpty( type ) )
                             desc = key;
                         else
@@ -316,9 +318,8 @@ namespace ECMCommander.UI
 
         public static void SetClipboardBase64(string fileName)
         {
-            FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-            SetClipboardBase64(fs);
-            fs.Close();
+            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                SetClipboardBase64(fs);
         }
 
         public static void SetClipboardBase64(Stream stm)
@@ -333,11 +334,13 @@ namespace ECMCommander.UI
 
         public static void ShellExecute(string fileName)
         {
-            System.Diagnostics.Process pssh = new System.Diagnostics.Process();
-            pssh.StartInfo.FileName = fileName;
-            // The shell opens documents in their associated application, not only executables.
-            pssh.StartInfo.UseShellExecute = true;
-            pssh.Start();
+            using (System.Diagnostics.Process pssh = new System.Diagnostics.Process())
+            {
+                pssh.StartInfo.FileName = fileName;
+                // The shell opens documents in their associated application, not only executables.
+                pssh.StartInfo.UseShellExecute = true;
+                pssh.Start();
+            }
         }
         #endregion
     }

@@ -112,20 +112,25 @@ namespace ECMCommander.UI
                 }
             }
 
-            // Only the first 200 matches are fetched in the lean diagram form, so list entries may
-            // lack their full matrix and are loaded on focus.
-            FindResult res = ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer.findFirstWorkflows(findWorkflowInfo, 200, WFDiagramC.mbLean);
+            try
+            {
+                // Only the first 200 matches are fetched in the lean diagram form, so list entries may
+                // lack their full matrix and are loaded on focus.
+                FindResult res = ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer.findFirstWorkflows(findWorkflowInfo, 200, WFDiagramC.mbLean);
 
-            workflowListControl1.FindResult = res;
-            workflowListControl1.FocusFirstWorkflow();
-            // Called directly because focusing the first row after the list is replaced is not
-            // relied on to raise the event; the diagram view and button state must follow the new
-            // list.
-            workflowListControl1_FocusedWorkflowChanged(workflowListControl1, EventArgs.Empty);
-            updateTemplateButtonState();
-            // Not in a finally block: if the server call throws, the flag stays set and every
-            // later refresh is skipped.
-            m_skipRefresh = false;
+                workflowListControl1.FindResult = res;
+                workflowListControl1.FocusFirstWorkflow();
+                // Called directly because focusing the first row after the list is replaced is not
+                // relied on to raise the event; the diagram view and button state must follow the new
+                // list.
+                workflowListControl1_FocusedWorkflowChanged(workflowListControl1, EventArgs.Empty);
+                updateTemplateButtonState();
+            }
+            finally
+            {
+                // In a finally block, so a failed server call does not skip every later refresh.
+                m_skipRefresh = false;
+            }
         }
 
 

@@ -126,6 +126,9 @@ namespace Tests
 			Assert.Equal(CacheName("13", ".pdf"), file);
 			Assert.Equal(Session.Content("13"), File.ReadAllBytes(file));
 			Assert.StartsWith("100% von ", Session.FindAll<ProgressPanel>(download).Single().Description);
+
+			Assert.ThrowsAny<Exception>(() => download.VisualizedDownloadDocument("999", ref file));
+			Assert.False(download.Visible);
 		}
 
 		[Theory]
@@ -203,7 +206,15 @@ namespace Tests
 					Button ok = Session.FindAll<Button>(f).Single(b => b.Text == "OK");
 					okBefore = ok.Enabled;
 					Session.FindAll<CheckEdit>(f).Single(c => c.Text == "Gelöschte Einträge entfernen").Checked = true;
+					DateEdit date = Session.FindAll<DateEdit>(f).Single();
+					date.EditValue = null;
 					ok.PerformClick();
+					// an empty date keeps the dialog open
+					Session.Answer(g => g == dialog, g =>
+					{
+						date.EditValue = DateTime.Today.AddDays(-14);
+						ok.PerformClick();
+					});
 				});
 				Assert.Equal(DialogResult.OK, dialog.ShowDialog());
 			}

@@ -145,6 +145,15 @@ namespace Tests
 
 			select.UserInfo = AppEngine.IXWrapperInterface.CurrentUser;
 			Assert.Equal(0, select.UserID);
+			select.UserInfo = null;
+			Assert.Equal(-1, select.UserID);
+			Assert.Empty(select.UserNameList);
+
+			select.UserIDList = new[] { 3 };
+			AppEngine.IXWrapperInterface.Logout();
+			Assert.ThrowsAny<Exception>(() => select.UserIDList = new[] { 1 });
+			Assert.Empty(select.UserNameList);
+			Assert.Equal(-1, select.UserID);
 		}
 	}
 }

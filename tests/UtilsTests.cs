@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
 using ECMCommander.Interfaces;
 using ECMCommander.UI;
 using Xunit;
@@ -35,6 +36,10 @@ namespace Tests
 					Assert.Equal(AppEngine.TreeViewImages.Images.IndexOfKey("Type" + item.Value + "_0"), item.ImageIndex);
 				}
 				Assert.Same(AppEngine.TreeViewImages, edit.Properties.SmallImages);
+
+				RepositoryItemImageComboBox column = new RepositoryItemImageComboBox();
+				TypeListComboBoxEdit.AttachItems(column);
+				Assert.Equal(items.Select(i => i.Description), column.Items.Select(i => i.Description));
 			}
 		}
 

@@ -135,11 +135,11 @@ namespace DevExpress.XtraEditors.Repository
         public ImageList SmallImages { get { return m_SmallImages; } set { m_SmallImages = value; OnPropertiesChanged(); } }
         public ImageList LargeImages { get; set; }
 
-        /// <summary>Gives the items their images from <paramref name="images"/> when no small images are set.</summary>
+        /// <summary>Adds one item per image of <paramref name="images"/>, its value and image index the image's index.</summary>
         public void AddImages(ImageList images)
         {
-            if (SmallImages == null)
-                SmallImages = images;
+            for (int i = 0; i < images.Images.Count; i++)
+                Items.Add(new ImageComboBoxItem(i.ToString(), i, i));
         }
 
         /// <summary>The item whose Value equals <paramref name="value"/> (also by ToString), or null.</summary>
