@@ -36,14 +36,14 @@ namespace ECMCommander.UI
 
                 // Types below 254 are folders and 254 or above are documents; the same threshold
                 // is used throughout this control.
-                bool x_isDoc = (x1.Type < 254);
-                bool y_isDoc = (y1.Type < 254);
+                bool xIsFolder = (x1.Type < 254);
+                bool yIsFolder = (y1.Type < 254);
 
                 // Folders sort before documents; within each group 0 is returned, so the sorter
                 // imposes no order among equals.
-                if (x_isDoc && !y_isDoc)
+                if (xIsFolder && !yIsFolder)
 					return -1;
-				else if (!x_isDoc & y_isDoc)
+				else if (!xIsFolder & yIsFolder)
 					return 1;
 
                 return 0;
@@ -716,7 +716,7 @@ namespace ECMCommander.UI
                     // with the descriptor's extension, so the content is written to a unique name
                     // with the right extension.
                     string filename = Path.GetTempFileName();
-                    string fileExt = descNames[i];
+                    string descName = descNames[i];
 
                     if (File.Exists(filename))
                         File.Delete(filename);
@@ -746,7 +746,7 @@ namespace ECMCommander.UI
                     }
 
                     szFilenames.Add(filename);
-                    names_list.Add(fileExt);
+                    names_list.Add(descName);
 
                     // release memory
                     ms[i].Dispose();
@@ -1181,9 +1181,9 @@ namespace ECMCommander.UI
                     // append new treenode
                     if (tvExplorer.SelectedNode.IsExpanded)
                     {
-                        TreeNode subTreeView = appendRepositoryNode(tvExplorer.SelectedNode, newNode);
-                        tvExplorer.SelectedNode = subTreeView;
-                        subTreeView.EnsureVisible();
+                        TreeNode newTreeNode = appendRepositoryNode(tvExplorer.SelectedNode, newNode);
+                        tvExplorer.SelectedNode = newTreeNode;
+                        newTreeNode.EnsureVisible();
                     }
                     else if (tvExplorer.SelectedNode.Nodes.Count == 0)
                     {

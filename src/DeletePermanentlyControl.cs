@@ -49,7 +49,7 @@ namespace ECMCommander.UI
 
         public bool OnDialogClose(ref DialogResult result)
         {
-            bool okCanceled = true;
+            bool allowClose = true;
             if (result == DialogResult.OK)
             {
                 // An empty date starts nothing and keeps the dialog open until one is chosen.
@@ -77,7 +77,7 @@ namespace ECMCommander.UI
             }
             // True once a date is set, so the dialog closes even when the server did not start
             // the cleanup.
-            return okCanceled;
+            return allowClose;
         }
 
         #endregion

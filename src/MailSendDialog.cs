@@ -436,8 +436,7 @@ namespace ECMCommander.UI
                 if (e.Column.FieldName == "gcolErrorText")
                 {
                     DataRowView r = (DataRowView)e.Row;
-                    DataRow r2 = r.Row;
-                    int errorCode=(int)r2["ErrorCode"];
+                    int errorCode=(int)r.Row["ErrorCode"];
                     if (errorCode==0) e.Value="OK";
                     else if (errorCode==1) e.Value="Kein Leserecht";
                     else if (errorCode==2) e.Value="Keine Mailadresse";
@@ -650,12 +649,12 @@ namespace ECMCommander.UI
 					return;
 				}
 					
-				Type t2=null;
+				Type mailItemType=null;
 				object instance = Activator.CreateInstance(t);
 				object mailItem = t.InvokeMember("CreateItem",flags | BindingFlags.InvokeMethod, null,instance,new object[]{OLR_OLDEFAULTITEM.olMailItem});
-				t2 = mailItem.GetType();
+				mailItemType = mailItem.GetType();
 			
-				t2.InvokeMember("Subject",BindingFlags.SetProperty | flags,null,mailItem,new object[]{m_effectiveTemplate.Subject});
+				mailItemType.InvokeMember("Subject",BindingFlags.SetProperty | flags,null,mailItem,new object[]{m_effectiveTemplate.Subject});
 				List<string> recList=new List<string>();
                 foreach (string[] recs in new string[][] { m_effectiveTemplate.Recipients, m_effectiveTemplate.AdditionalRecipients == null ? null : m_effectiveTemplate.AdditionalRecipients.Split(new char[] { ';' }) })
                 {
@@ -666,13 +665,13 @@ namespace ECMCommander.UI
                             recList.Add(r.Trim().ToLower());
                     }
                 }
-                t2.InvokeMember("To", BindingFlags.SetProperty | flags, null, mailItem, new object[] { string.Join(";", recList.ToArray()) });
-				t2.InvokeMember("BodyFormat",BindingFlags.SetProperty | flags,null,mailItem,new object[]{OLBodyFormat.olFormatHTML});
-                t2.InvokeMember("HTMLBody", BindingFlags.SetProperty | flags, null, mailItem, new object[] { m_effectiveTemplate.HtmlText });
+                mailItemType.InvokeMember("To", BindingFlags.SetProperty | flags, null, mailItem, new object[] { string.Join(";", recList.ToArray()) });
+				mailItemType.InvokeMember("BodyFormat",BindingFlags.SetProperty | flags,null,mailItem,new object[]{OLBodyFormat.olFormatHTML});
+                mailItemType.InvokeMember("HTMLBody", BindingFlags.SetProperty | flags, null, mailItem, new object[] { m_effectiveTemplate.HtmlText });
 				// Display opens the message for the user to review and send; nothing is sent from
 				// here. Any COM failure is caught and reported, and the dialog still closes with
 				// OK afterwards.
-				t2.InvokeMember("Display",BindingFlags.InvokeMethod | flags,null,mailItem,new object[0]);
+				mailItemType.InvokeMember("Display",BindingFlags.InvokeMethod | flags,null,mailItem,new object[0]);
 			}
 			catch(Exception exc)
 			{

@@ -53,10 +53,10 @@ namespace ECMCommander.UI
     }
     public void AppendFlowTiles(IList<FlowsTriggerClass> ftcList, Dictionary<string, string> translations = null, Dictionary<string, byte[]> icons = null) {
       // add a group....
-      var tileGroupr = m_tileControl.Groups.Count > 0 ? m_tileControl.Groups[0] : null;
-      if (tileGroupr == null) {
-        tileGroupr = new TileGroup() { Text = "Flows", Visible = true };
-        m_tileControl.Groups.Add(tileGroupr);
+      var tileGroup = m_tileControl.Groups.Count > 0 ? m_tileControl.Groups[0] : null;
+      if (tileGroup == null) {
+        tileGroup = new TileGroup() { Text = "Flows", Visible = true };
+        m_tileControl.Groups.Add(tileGroup);
       }
       foreach (var ftc in ftcList) {
         var i = new TileItem();
@@ -86,7 +86,7 @@ namespace ECMCommander.UI
         i.AllowHtmlText = DefaultBoolean.True;
         i.Tag = ftc;
         i.TextAlignment = TileItemContentAlignment.TopLeft;
-        tileGroupr.Items.Add(i);
+        tileGroup.Items.Add(i);
       }     
     }
     /// <summary>

@@ -65,10 +65,9 @@ namespace ECMCommander.UI
         /// <summary>
         /// Löscht alle markierten Zeilen.
         /// </summary>
-        /// <param name="sender">Das auslösende Objekt.</param>
-        public static void DeleteRows(DevExpress.XtraGrid.GridControl sender)
+        /// <param name="gridControl">Das Grid, dessen markierte Zeilen gelöscht werden.</param>
+        public static void DeleteRows(DevExpress.XtraGrid.GridControl gridControl)
         {
-            DevExpress.XtraGrid.GridControl gridControl = sender;
             DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)gridControl.FocusedView;
             if (view.SelectedRowsCount == 0) return;
             if (MessageBox.Show("Wollen Sie die gewählten Zeilen wirklich löschen?", "FRAGE", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)

@@ -661,12 +661,12 @@ namespace ECMCommander.UI
         public ExplorerActions SupportedActions
         {
             get { 
-                ExplorerActions idLevel = ExplorerActions.RemoteFS;
+                ExplorerActions actions = ExplorerActions.RemoteFS;
 
                 if (m_repNode != null)
                 { 
-                    idLevel |= ExplorerActions.KeywordingForm | ExplorerActions.ViewRepositoryNodeProperties | ExplorerActions.OpenNode | ExplorerActions.ExportToFs; }
-                return idLevel;
+                    actions |= ExplorerActions.KeywordingForm | ExplorerActions.ViewRepositoryNodeProperties | ExplorerActions.OpenNode | ExplorerActions.ExportToFs; }
+                return actions;
             }
         }
 
@@ -682,12 +682,12 @@ namespace ECMCommander.UI
                 ELORepositoryNode rNode = gridView1.GetRow(index) as ELORepositoryNode;
                 // Rows may be ELORepositoryNode or plain Sord objects. Either way the node is read
                 // again by guid, so callers get a fresh node rather than the grid row.
-                Sord lvr = gridView1.GetRow(index) as Sord;
+                Sord sord = gridView1.GetRow(index) as Sord;
                 if (rNode != null)
-                    lvr = rNode;
-                if (lvr != null)
+                    sord = rNode;
+                if (sord != null)
                 {
-                    ELORepositoryNode repNode = AppEngine.IXWrapperInterface.ReadNode(lvr.guid.ToString(), ReadNodeFlags.None);
+                    ELORepositoryNode repNode = AppEngine.IXWrapperInterface.ReadNode(sord.guid.ToString(), ReadNodeFlags.None);
                     selectedNodes.Add(repNode);
                 }
             }

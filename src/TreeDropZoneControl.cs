@@ -205,12 +205,12 @@ namespace ECMCommander.UI
 			System.Text.RegularExpressions.Regex emailregex =new System.Text.RegularExpressions.Regex(@"\b[A-Z0-9._%-]+@[A-Z0-9.-]+\.[A-Z]{2,4}\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 			// The mail body is decoded with the system ANSI code page and NULs are dropped, so
 			// UTF-16 text with embedded zero bytes can still match.
-			string retstr = System.Text.Encoding.Default.GetString(memstream.ToArray());
+			string buffer = System.Text.Encoding.Default.GetString(memstream.ToArray());
 			List<string> emailaddresses = new List<string>();
-			retstr = retstr.Replace("\0", "");
+			buffer = buffer.Replace("\0", "");
 
 
-			System.Text.RegularExpressions.MatchCollection matches = emailregex.Matches(retstr);
+			System.Text.RegularExpressions.MatchCollection matches = emailregex.Matches(buffer);
 			foreach (System.Text.RegularExpressions.Match amatch in matches)	
 			{
 				emailaddresses.Add(amatch.Value);

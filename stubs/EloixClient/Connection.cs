@@ -71,11 +71,11 @@ namespace EloixClient.IndexServer
 
     public class IXConnection : IXServicePortIFAuth
     {
-        private readonly Archive m_a;
+        private readonly Archive m_archive;
 
         internal IXConnection(Archive a, string url, UserInfo u)
         {
-            m_a = a;
+            m_archive = a;
             this.url = url;
             user = Archive.Copy(u);
             sessionId = Guid.NewGuid().ToString("N");
@@ -90,7 +90,7 @@ namespace EloixClient.IndexServer
         {
             if (isClosed)
                 return;
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
                 Report("Logout", null, null);
             isClosed = true;
         }
@@ -98,7 +98,7 @@ namespace EloixClient.IndexServer
         // Throws 2006 once the session is logged out or the archive was reset.
         private void CheckOpen()
         {
-            if (isClosed || IndexServerStandIn.Current != m_a)
+            if (isClosed || IndexServerStandIn.Current != m_archive)
                 throw Archive.Error(2006, "Session closed");
         }
 
@@ -107,26 +107,26 @@ namespace EloixClient.IndexServer
             get
             {
                 CheckOpen();
-                return m_a.FindUser(user.id) ?? user;
+                return m_archive.FindUser(user.id) ?? user;
             }
         }
 
         internal void Report(string action, int? objId, string comment)
         {
-            m_a.Reports.Add(new ReportInfo { actTimeISO = Archive.Now(), userName = user.name, action = action, objId = objId?.ToString(), comment = comment });
+            m_archive.Reports.Add(new ReportInfo { actTimeISO = Archive.Now(), userName = user.name, action = action, objId = objId?.ToString(), comment = comment });
         }
 
         private Sord Get(string objIdOrGuid, int right)
         {
-            Sord s = m_a.Find(objIdOrGuid);
-            if ((m_a.Access(Me, s) & right) != right)
+            Sord s = m_archive.Find(objIdOrGuid);
+            if ((m_archive.Access(Me, s) & right) != right)
                 throw Archive.Error(2005, "Access denied to " + objIdOrGuid);
             return s;
         }
 
         private T[] CopyAll<T>(List<T> items) where T : class
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
                 return Archive.Copy(items.ToArray());
@@ -136,25 +136,25 @@ namespace EloixClient.IndexServer
         public ServerInfo getServerInfo()
         {
             CheckOpen();
-            return Archive.Copy(m_a.Info);
+            return Archive.Copy(m_archive.Info);
         }
 
         public Sord checkoutSord(string objIdOrGuid, SordZ sordZ)
         {
-            lock (m_a.Sync)
-                return m_a.Output(Get(objIdOrGuid, AccessC.LUR_READ), Me);
+            lock (m_archive.Sync)
+                return m_archive.Output(Get(objIdOrGuid, AccessC.LUR_READ), Me);
         }
 
         public int checkinSord(Sord sord, SordZ sordZ)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 Sord s;
                 if (sord.id <= 0)
                 {
                     s = NewSord(sord, sord.type > 0 && sord.type < SordC.LBT_DOCUMENT ? sord.type : 2);
-                    s.objKeys = m_a.NumberKeys(s.mask, s.objKeys ?? new ObjKey[0]);
-                    m_a.Sords[s.id] = s;
+                    s.objKeys = m_archive.NumberKeys(s.mask, s.objKeys ?? new ObjKey[0]);
+                    m_archive.Sords[s.id] = s;
                     Report("Checkin", s.id, "New folder " + s.name);
                     return s.id;
                 }
@@ -170,11 +170,11 @@ namespace EloixClient.IndexServer
                 s.kind = sord.kind;
                 if (sord.objKeys != null)
                 {
-                    ObjKey[] keys = m_a.NumberKeys(s.mask, Archive.Copy(sord.objKeys));
+                    ObjKey[] keys = m_archive.NumberKeys(s.mask, Archive.Copy(sord.objKeys));
                     SordHistKey[] changed = keys.Where(k => !(s.objKeys ?? new ObjKey[0]).Any(o => o.name == k.name && Join(o.data) == Join(k.data)))
                         .Select(k => new SordHistKey { keyNo = k.id, keyName = k.name, keyData = Join(k.data) }).ToArray();
                     if (changed.Length > 0)
-                        m_a.History.Add(new SordHist { objId = s.id, userName = Me.name, dateIso = Archive.Now(), workstation = Environment.MachineName, histKeys = changed });
+                        m_archive.History.Add(new SordHist { objId = s.id, userName = Me.name, dateIso = Archive.Now(), workstation = Environment.MachineName, histKeys = changed });
                     s.objKeys = keys;
                 }
                 if (sord.aclItems != null)
@@ -189,7 +189,7 @@ namespace EloixClient.IndexServer
         {
             Sord parent = Get(sord.parentId.ToString(), AccessC.LUR_WRITE);
             Sord s = Archive.Copy(sord);
-            s.id = m_a.Sords.Keys.Max() + 1;
+            s.id = m_archive.Sords.Keys.Max() + 1;
             s.guid = Archive.NewGuid();
             s.parentId = parent.id;
             s.type = type;
@@ -208,78 +208,78 @@ namespace EloixClient.IndexServer
 
         public Sord checkinDocument(Sord sord, byte[] content, string extension, string comment)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 string ext = (extension ?? "").TrimStart('.').ToLowerInvariant();
                 Sord s;
                 if (sord.id <= 0)
                 {
-                    s = NewSord(sord, m_a.TypeForExt(ext));
+                    s = NewSord(sord, m_archive.TypeForExt(ext));
                     List<ObjKey> keys = (s.objKeys ?? new ObjKey[0]).ToList();
                     if (!keys.Any(k => k.name == "ELO_FNAME"))
                         keys.Add(new ObjKey { name = "ELO_FNAME", data = new[] { s.name + (ext.Length > 0 ? "." + ext : "") } });
-                    s.objKeys = m_a.NumberKeys(s.mask, keys.ToArray());
-                    m_a.Sords[s.id] = s;
-                    m_a.AddVersion(s.id, 0, "1", ext, content ?? new byte[0], null, Me.name, comment, null, true);
+                    s.objKeys = m_archive.NumberKeys(s.mask, keys.ToArray());
+                    m_archive.Sords[s.id] = s;
+                    m_archive.AddVersion(s.id, 0, "1", ext, content ?? new byte[0], null, Me.name, comment, null, true);
                     Report("Checkin", s.id, "New document " + s.name);
                 }
                 else
                 {
                     s = Get(sord.id.ToString(), AccessC.LUR_WRITE);
-                    int n = m_a.Versions.Count(v => v.info.objId == s.id) + 1;
-                    m_a.AddVersion(s.id, 0, n.ToString(), ext, content ?? new byte[0], null, Me.name, comment, null, true);
+                    int n = m_archive.Versions.Count(v => v.info.objId == s.id) + 1;
+                    m_archive.AddVersion(s.id, 0, n.ToString(), ext, content ?? new byte[0], null, Me.name, comment, null, true);
                     Report("Checkin", s.id, "Version " + n);
                 }
-                return m_a.Output(s, Me);
+                return m_archive.Output(s, Me);
             }
         }
 
         public void moveSord(string objId, string newParentId)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 Sord s = Get(objId, AccessC.LUR_WRITE);
                 Sord p = Get(newParentId, AccessC.LUR_WRITE);
-                if (m_a.Subtree(s).Contains(p))
+                if (m_archive.Subtree(s).Contains(p))
                     throw Archive.Error(2007, "An entry cannot be moved below itself");
                 Report("Move", s.id, s.parentId + " -> " + p.id);
                 s.parentId = p.id;
-                m_a.Refs.RemoveAll(r => r[0] == p.id && r[1] == s.id);
+                m_archive.Refs.RemoveAll(r => r[0] == p.id && r[1] == s.id);
             }
         }
 
         public void addReference(string objId, string parentId)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 Sord s = Get(objId, AccessC.LUR_READ);
                 Sord p = Get(parentId, AccessC.LUR_WRITE);
-                if (s.parentId != p.id && !m_a.Refs.Any(r => r[0] == p.id && r[1] == s.id))
-                    m_a.Refs.Add(new[] { p.id, s.id });
+                if (s.parentId != p.id && !m_archive.Refs.Any(r => r[0] == p.id && r[1] == s.id))
+                    m_archive.Refs.Add(new[] { p.id, s.id });
                 Report("Reference", s.id, "Reference in " + p.id);
             }
         }
 
         public void removeReference(string objId, string parentId)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 Sord s = Get(objId, AccessC.LUR_READ);
                 Sord p = Get(parentId, AccessC.LUR_WRITE);
-                m_a.Refs.RemoveAll(r => r[0] == p.id && r[1] == s.id);
+                m_archive.Refs.RemoveAll(r => r[0] == p.id && r[1] == s.id);
                 Report("RemoveReference", s.id, "Reference removed from " + p.id);
             }
         }
 
         public void deleteSord(string objId)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 Sord s = Get(objId, AccessC.LUR_DELETE);
                 if (s.type == SordC.TYPE_ARCHIVE)
                     throw Archive.Error(2007, "The archive root cannot be deleted");
                 string now = Archive.Now();
-                foreach (Sord d in m_a.Subtree(s).Where(x => !x.deleted))
+                foreach (Sord d in m_archive.Subtree(s).Where(x => !x.deleted))
                 {
                     d.deleted = true;
                     d.deleteDateIso = now;
@@ -290,7 +290,7 @@ namespace EloixClient.IndexServer
 
         public bool cleanupStart(DeleteOptions deleteOptions)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
                 string max = deleteOptions.maxTStamp ?? "99999999";
@@ -298,21 +298,21 @@ namespace EloixClient.IndexServer
                 JobState job = new JobState { jobGuid = Archive.NewGuid(), jobName = "Cleanup", jobRunning = true, startDateIso = Archive.Now() };
                 HashSet<int> purged = new HashSet<int>();
                 if (!deleteOptions.deleteDocumentVersionsOnly)
-                    foreach (Sord s in m_a.Sords.Values.Where(x => x.deleted && due(x.deleteDateIso)))
+                    foreach (Sord s in m_archive.Sords.Values.Where(x => x.deleted && due(x.deleteDateIso)))
                         if (!purged.Contains(s.id))
-                            purged.UnionWith(m_a.Subtree(s).Select(d => d.id));
+                            purged.UnionWith(m_archive.Subtree(s).Select(d => d.id));
                 foreach (int id in purged)
-                    m_a.Sords.Remove(id);
-                m_a.Versions.RemoveAll(v => purged.Contains(v.info.objId));
-                m_a.History.RemoveAll(h => purged.Contains(h.objId));
-                m_a.Refs.RemoveAll(r => purged.Contains(r[0]) || purged.Contains(r[1]));
+                    m_archive.Sords.Remove(id);
+                m_archive.Versions.RemoveAll(v => purged.Contains(v.info.objId));
+                m_archive.History.RemoveAll(h => purged.Contains(h.objId));
+                m_archive.Refs.RemoveAll(r => purged.Contains(r[0]) || purged.Contains(r[1]));
                 int sords = purged.Count;
-                int versions = m_a.Versions.RemoveAll(v => v.info.deleted && due(v.info.deleteDateIso));
+                int versions = m_archive.Versions.RemoveAll(v => v.info.deleted && due(v.info.deleteDateIso));
                 job.countProcessed = sords + versions;
                 job.procInfo = sords + " entries and " + versions + " document versions deleted up to " + max;
                 job.endDateIso = Archive.Now();
                 job.jobRunning = false;
-                m_a.Job = job;
+                m_archive.Job = job;
                 Report("Cleanup", null, job.procInfo);
                 return true;
             }
@@ -320,31 +320,31 @@ namespace EloixClient.IndexServer
 
         public JobState cleanupState()
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
-                return Archive.Copy(m_a.Job) ?? new JobState { jobName = "Cleanup" };
+                return Archive.Copy(m_archive.Job) ?? new JobState { jobName = "Cleanup" };
             }
         }
 
         private string NewSearch(IList items)
         {
             string id = Guid.NewGuid().ToString("N");
-            m_a.Searches[id] = new SearchRec { items = items };
+            m_archive.Searches[id] = new SearchRec { items = items };
             return id;
         }
 
         private FindResult Page(string searchId, int idx, int max)
         {
             SearchRec r;
-            if (searchId == null || !m_a.Searches.TryGetValue(searchId, out r))
+            if (searchId == null || !m_archive.Searches.TryGetValue(searchId, out r))
                 throw Archive.Error(2004, "Search not found: " + searchId);
             if (max <= 0)
                 max = int.MaxValue;
             FindResult f = new FindResult { searchId = searchId, estimatedCount = r.items.Count, moreResults = (long)idx + max < r.items.Count };
             List<object> page = r.items.Cast<object>().Skip(Math.Max(0, idx)).Take(max).ToList();
             if (r.items is List<int>)
-                f.sords = page.Select(id => m_a.Sords.TryGetValue((int)id, out Sord s) ? m_a.Output(s, Me) : null).Where(s => s != null).ToArray();
+                f.sords = page.Select(id => m_archive.Sords.TryGetValue((int)id, out Sord s) ? m_archive.Output(s, Me) : null).Where(s => s != null).ToArray();
             else if (r.items is List<ReportInfo>)
                 f.reportInfos = page.Cast<ReportInfo>().Select(Archive.Copy).ToArray();
             else
@@ -354,21 +354,21 @@ namespace EloixClient.IndexServer
 
         public FindResult findFirstSords(FindInfo findInfo, int max, SordZ sordZ)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
                 return Page(NewSearch(FindSords(findInfo).Select(s => s.id).ToList()), 0, max);
         }
 
         public FindResult findNextSords(string searchId, int idx, int max, SordZ sordZ)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
                 return Page(searchId, idx, max);
         }
 
         public void findClose(string searchId)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
                 if (searchId != null)
-                    m_a.Searches.Remove(searchId);
+                    m_archive.Searches.Remove(searchId);
         }
 
         private List<Sord> FindSords(FindInfo fi)
@@ -378,18 +378,18 @@ namespace EloixClient.IndexServer
             if (fi.findChildren != null)
             {
                 Sord p = Get(fi.findChildren.parentId, AccessC.LUR_READ);
-                q = m_a.Children(p.id).OrderBy(s => s.type >= SordC.LBT_DOCUMENT ? 1 : 0).ThenBy(s => s.name, StringComparer.CurrentCultureIgnoreCase);
+                q = m_archive.Children(p.id).OrderBy(s => s.type >= SordC.LBT_DOCUMENT ? 1 : 0).ThenBy(s => s.name, StringComparer.CurrentCultureIgnoreCase);
             }
             else
-                q = m_a.Sords.Values.Where(s => s.type != SordC.TYPE_ARCHIVE).OrderBy(s => s.id);
-            q = q.Where(s => (fi.inclDeleted || !s.deleted) && (m_a.Access(me, s) & AccessC.LUR_READ) != 0);
+                q = m_archive.Sords.Values.Where(s => s.type != SordC.TYPE_ARCHIVE).OrderBy(s => s.id);
+            q = q.Where(s => (fi.inclDeleted || !s.deleted) && (m_archive.Access(me, s) & AccessC.LUR_READ) != 0);
             FindByIndex ix = fi.findByIndex;
             if (ix != null)
             {
                 q = q.Where(s => string.IsNullOrEmpty(ix.name) || Archive.Glob(ix.name, s.name, true));
                 if (ix.maskIds != null && ix.maskIds.Length > 0)
                 {
-                    HashSet<int> masks = new HashSet<int>(m_a.Masks.Where(m => ix.maskIds.Any(x => x == m.id.ToString() || string.Equals(x, m.name, StringComparison.OrdinalIgnoreCase))).Select(m => m.id));
+                    HashSet<int> masks = new HashSet<int>(m_archive.Masks.Where(m => ix.maskIds.Any(x => x == m.id.ToString() || string.Equals(x, m.name, StringComparison.OrdinalIgnoreCase))).Select(m => m.id));
                     q = q.Where(s => masks.Contains(s.mask));
                 }
                 foreach (ObjKey k in ix.objKeys ?? new ObjKey[0])
@@ -437,9 +437,9 @@ namespace EloixClient.IndexServer
             if ((f & ESearchParamsC.KEYWORDS) != 0)
                 texts.AddRange((s.objKeys ?? new ObjKey[0]).Where(k => k.name != "ELO_FNAME").Select(k => Join(k.data)));
             if ((f & ESearchParamsC.FULLTEXT) != 0)
-                texts.Add(m_a.FullText(s));
+                texts.Add(m_archive.FullText(s));
             if ((f & ESearchParamsC.VERSIONCOMMENT) != 0)
-                texts.AddRange(m_a.Versions.Where(v => v.info.objId == s.id).Select(v => v.info.comment));
+                texts.AddRange(m_archive.Versions.Where(v => v.info.objId == s.id).Select(v => v.info.comment));
             return term.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries).All(w => texts.Any(t => Archive.Contains(w, t)));
         }
 
@@ -476,9 +476,9 @@ namespace EloixClient.IndexServer
             {
                 case SearchFieldE.name: return Archive.Glob(v, s.name, false) || Archive.Contains(v, s.name);
                 case SearchFieldE.desc: return Archive.Contains(v, s.desc);
-                case SearchFieldE.owner: return v == s.ownerId.ToString() || string.Equals(v, m_a.UserName(s.ownerId), StringComparison.OrdinalIgnoreCase);
+                case SearchFieldE.owner: return v == s.ownerId.ToString() || string.Equals(v, m_archive.UserName(s.ownerId), StringComparison.OrdinalIgnoreCase);
                 case SearchFieldE.type: return v == s.type.ToString();
-                case SearchFieldE.mask: return v == s.mask.ToString() || string.Equals(v, m_a.FindMask(s.mask)?.name, StringComparison.OrdinalIgnoreCase);
+                case SearchFieldE.mask: return v == s.mask.ToString() || string.Equals(v, m_archive.FindMask(s.mask)?.name, StringComparison.OrdinalIgnoreCase);
                 case SearchFieldE.maskLines: return KeyMatch(s, f.fieldName, v);
                 case SearchFieldE.xdate: return Archive.DateMatch(v, s.XDateIso);
                 case SearchFieldE.idate: return Archive.DateMatch(v, s.IDateIso);
@@ -488,7 +488,7 @@ namespace EloixClient.IndexServer
 
         public ContextTerm[] getContextTerms(FindByESearch findByESearch, string field, int max)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckESearch();
                 string fl = (field ?? "").ToLowerInvariant();
@@ -496,7 +496,7 @@ namespace EloixClient.IndexServer
                 switch (fl)
                 {
                     case "sord.ownerid": values = s => new[] { s.ownerId.ToString() }; break;
-                    case "sord.ownername": values = s => new[] { m_a.UserName(s.ownerId) }; break;
+                    case "sord.ownername": values = s => new[] { m_archive.UserName(s.ownerId) }; break;
                     case "sord.type": values = s => new[] { s.type.ToString() }; break;
                     case "sord.mask": values = s => new[] { s.mask.ToString() }; break;
                     case "sord.xdate": values = s => new[] { s.XDateIso?.Substring(0, 8) }; break;
@@ -519,59 +519,59 @@ namespace EloixClient.IndexServer
 
         public DocMask[] getMasks()
         {
-            return CopyAll(m_a.Masks);
+            return CopyAll(m_archive.Masks);
         }
 
         public SordType[] getSordTypes()
         {
-            return CopyAll(m_a.Types);
+            return CopyAll(m_archive.Types);
         }
 
         public ColorData[] getColors()
         {
-            return CopyAll(m_a.Colors);
+            return CopyAll(m_archive.Colors);
         }
 
         public UserInfo[] checkoutUsers(string[] idsOrNames)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
-                IEnumerable<UserInfo> r = idsOrNames == null ? m_a.Users : idsOrNames.Select(m_a.FindUser).Where(u => u != null);
+                IEnumerable<UserInfo> r = idsOrNames == null ? m_archive.Users : idsOrNames.Select(m_archive.FindUser).Where(u => u != null);
                 return Archive.Copy(r.ToArray());
             }
         }
 
         public int getAccess(int userId, string objIdOrGuid)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
-                UserInfo u = m_a.FindUser(userId);
+                UserInfo u = m_archive.FindUser(userId);
                 if (u == null)
                     throw Archive.Error(2004, "User not found: " + userId);
-                return m_a.Access(u, m_a.Find(objIdOrGuid));
+                return m_archive.Access(u, m_archive.Find(objIdOrGuid));
             }
         }
 
         public Document checkoutDoc(string objIdOrGuid)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 Sord s = Get(objIdOrGuid, AccessC.LUR_READ);
                 return new Document
                 {
                     objId = s.id,
-                    docs = m_a.Versions.Where(v => v.info.objId == s.id).Select(v => Archive.Copy(v.info)).OrderByDescending(v => v.createDateIso).ThenByDescending(v => v.id).ToArray(),
+                    docs = m_archive.Versions.Where(v => v.info.objId == s.id).Select(v => Archive.Copy(v.info)).OrderByDescending(v => v.createDateIso).ThenByDescending(v => v.id).ToArray(),
                 };
             }
         }
 
         public byte[] readDocumentContent(int docVersionId, long offset, int count)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
-                VersionRec v = m_a.Versions.FirstOrDefault(x => x.info.id == docVersionId);
+                VersionRec v = m_archive.Versions.FirstOrDefault(x => x.info.id == docVersionId);
                 if (v == null)
                     throw Archive.Error(2004, "Document version not found: " + docVersionId);
                 Get(v.info.objId.ToString(), AccessC.LUR_READ);
@@ -584,20 +584,20 @@ namespace EloixClient.IndexServer
 
         public SordHist[] checkoutSordHistory(string objIdOrGuid)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 Sord s = Get(objIdOrGuid, AccessC.LUR_READ);
-                return Archive.Copy(m_a.History.Where(h => h.objId == s.id).OrderBy(h => h.dateIso).ToArray());
+                return Archive.Copy(m_archive.History.Where(h => h.objId == s.id).OrderBy(h => h.dateIso).ToArray());
             }
         }
 
         public FindResult findFirstWorkflows(FindWorkflowInfo findInfo, int max, WFDiagramZ diagramZ)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
                 long type = findInfo?.type?.bset ?? WFTypeC.TYPE_ACTIVE;
-                List<WFDiagram> r = m_a.Workflows.Where(w => (w.type & type) != 0
+                List<WFDiagram> r = m_archive.Workflows.Where(w => (w.type & type) != 0
                     && (string.IsNullOrEmpty(findInfo?.name) || Archive.Contains(findInfo.name, w.name))
                     && (string.IsNullOrEmpty(findInfo?.startDateIso) || Archive.DateMatch(findInfo.startDateIso, w.startDateIso))
                     && (findInfo == null || !findInfo.overTimeLimit || w.overTimeLimit)
@@ -610,7 +610,7 @@ namespace EloixClient.IndexServer
         private WFDiagram FindFlow(string flowIdOrGuid)
         {
             string g = (flowIdOrGuid ?? "").Trim('(', ')', '{', '}');
-            WFDiagram w = m_a.Workflows.FirstOrDefault(x => x.id.ToString() == flowIdOrGuid || string.Equals(x.guid.Trim('(', ')'), g, StringComparison.OrdinalIgnoreCase));
+            WFDiagram w = m_archive.Workflows.FirstOrDefault(x => x.id.ToString() == flowIdOrGuid || string.Equals(x.guid.Trim('(', ')'), g, StringComparison.OrdinalIgnoreCase));
             if (w == null)
                 throw Archive.Error(2004, "Workflow not found: " + flowIdOrGuid);
             return w;
@@ -618,7 +618,7 @@ namespace EloixClient.IndexServer
 
         public WFDiagram checkoutWorkFlow(string flowIdOrGuid, WFTypeZ type)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
                 return Archive.Copy(FindFlow(flowIdOrGuid));
@@ -627,11 +627,11 @@ namespace EloixClient.IndexServer
 
         public WFDiagram createWorkFlow(string name, WFTypeZ type)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 WFDiagram w = new WFDiagram
                 {
-                    id = m_a.Workflows.Count == 0 ? 1 : m_a.Workflows.Max(x => x.id) + 1,
+                    id = m_archive.Workflows.Count == 0 ? 1 : m_archive.Workflows.Max(x => x.id) + 1,
                     guid = Archive.NewGuid(),
                     name = name,
                     type = WFTypeC.TYPE_TEMPLATE,
@@ -644,28 +644,28 @@ namespace EloixClient.IndexServer
                     },
                     matrix = new WFNodeMatrix { assocs = new[] { new WFNodeAssoc { nodeFrom = 0, nodeTo = 1 } } },
                 };
-                m_a.Workflows.Add(w);
+                m_archive.Workflows.Add(w);
                 return Archive.Copy(w);
             }
         }
 
         public int checkinWorkFlow(WFDiagram diagram)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
                 WFDiagram w = Archive.Copy(diagram);
                 if (w.id > 0)
                 {
                     WFDiagram old = FindFlow(w.id.ToString());
-                    m_a.Workflows[m_a.Workflows.IndexOf(old)] = w;
+                    m_archive.Workflows[m_archive.Workflows.IndexOf(old)] = w;
                     w.guid = old.guid;
                 }
                 else
                 {
-                    w.id = m_a.Workflows.Count == 0 ? 1 : m_a.Workflows.Max(x => x.id) + 1;
+                    w.id = m_archive.Workflows.Count == 0 ? 1 : m_archive.Workflows.Max(x => x.id) + 1;
                     w.guid = Archive.NewGuid();
-                    m_a.Workflows.Add(w);
+                    m_archive.Workflows.Add(w);
                 }
                 return w.id;
             }
@@ -673,13 +673,13 @@ namespace EloixClient.IndexServer
 
         public FindResult findFirstReportInfos(FindReportInfo findInfo, int max)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
                 string obj = findInfo?.objId;
                 if (!string.IsNullOrEmpty(obj) && !obj.All(char.IsDigit))
-                    obj = m_a.Find(obj).id.ToString();
-                List<ReportInfo> r = m_a.Reports.Where(x => string.IsNullOrEmpty(obj) || x.objId == obj)
+                    obj = m_archive.Find(obj).id.ToString();
+                List<ReportInfo> r = m_archive.Reports.Where(x => string.IsNullOrEmpty(obj) || x.objId == obj)
                     .Select((x, i) => new { x, i }).OrderByDescending(p => p.x.actTimeISO).ThenByDescending(p => p.i).Select(p => p.x).ToList();
                 return Page(NewSearch(r), 0, max);
             }
@@ -687,35 +687,35 @@ namespace EloixClient.IndexServer
 
         public FlowInfo[] getManualTriggerFlows()
         {
-            return CopyAll(m_a.Flows);
+            return CopyAll(m_archive.Flows);
         }
 
         public string[] getPackageNames()
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
-                return m_a.Flows.Select(f => f.packageName).Where(p => p != null).Distinct().ToArray();
+                return m_archive.Flows.Select(f => f.packageName).Where(p => p != null).Distinct().ToArray();
             }
         }
 
         public Dictionary<string, byte[]> getFlowsIcons(string[] iconIds)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
-                return m_a.FlowIcons.Where(p => iconIds == null || iconIds.Contains(p.Key)).ToDictionary(p => p.Key, p => (byte[])p.Value.Clone());
+                return m_archive.FlowIcons.Where(p => iconIds == null || iconIds.Contains(p.Key)).ToDictionary(p => p.Key, p => (byte[])p.Value.Clone());
             }
         }
 
         public Dictionary<string, string> getTranslations(string language)
         {
-            lock (m_a.Sync)
+            lock (m_archive.Sync)
             {
                 CheckOpen();
                 Dictionary<string, string> t;
-                if (!m_a.Translations.TryGetValue(language ?? "de", out t))
-                    m_a.Translations.TryGetValue("de", out t);
+                if (!m_archive.Translations.TryGetValue(language ?? "de", out t))
+                    m_archive.Translations.TryGetValue("de", out t);
                 return new Dictionary<string, string>(t ?? new Dictionary<string, string>());
             }
         }

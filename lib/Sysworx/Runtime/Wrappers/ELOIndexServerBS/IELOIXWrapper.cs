@@ -43,7 +43,7 @@ namespace Sysworx.Runtime.Wrappers.ELOIndexServerBS
         ELOUserInfoList GetUserInfos(string[] idsOrNames, bool includeGroups);
         ELOAccessResult[] HasAccess(ELOUserInfo[] users, string objectId);
 
-        ELODocVersion[] GetDocumentVersions(string docGuid, string objId);
+        ELODocVersion[] GetDocumentVersions(string docVersionId, string objId);
         ELODocVersion GetDocumentWorkVersion(string objId);
         bool DownloadDocument(string docId, ref string fileName, ELOTransferStatus status);
         ELOSordHistory[] GetSordHistory(string objId);
