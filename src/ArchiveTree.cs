@@ -122,7 +122,7 @@ namespace ECMCommander.UI
 		private TreeNode appendRepositoryNode(TreeNode parentNode, ELORepositoryNode repNode)
 		{
 			// build text-display
-            string shortName = (string)repNode.ShortName;
+            string shortName = repNode.ShortName;
             
             // check for linked documents among the structure details
             if ((repNode.IsLinked))
@@ -174,7 +174,7 @@ namespace ECMCommander.UI
 				img_key = "Type" + img.ToString();
 
 				// link icon
-                if (parentNode != null && (parentNode.Tag is ELORepositoryNode) && (!(((ELORepositoryNode)parentNode.Tag).ID == repNode.ParentID)))
+                if (parentNode != null && (parentNode.Tag is ELORepositoryNode) && (((ELORepositoryNode)parentNode.Tag).ID != repNode.ParentID))
 				{
 				    img_key = img_key + "_1";
 				}
@@ -192,7 +192,7 @@ namespace ECMCommander.UI
                     Object obj = m_imageList.Images[img_key_ext];
                     // A missing extension icon is fetched once from the image provider and cached
                     // in the shared ImageList under the same key, so later nodes find it directly.
-                    if (obj == (Object)null && AppEngine.ImageProvider != null)
+                    if (obj == null && AppEngine.ImageProvider != null)
                     {
                         obj = AppEngine.ImageProvider.GetFileIcon(Path.GetExtension(name), m_imageList.ImageSize.Width, m_imageList.ImageSize.Height);
                         if (obj != null)
@@ -221,7 +221,7 @@ namespace ECMCommander.UI
 				{
                     // Same reference test as for documents, but linked folders use the "_2" suffix
                     // because "_1" marks folders without children.
-                    if (parentNode != null && (parentNode.Tag is ELORepositoryNode) && (!(((ELORepositoryNode)parentNode.Tag).ID == repNode.ParentID)))
+                    if (parentNode != null && (parentNode.Tag is ELORepositoryNode) && (((ELORepositoryNode)parentNode.Tag).ID != repNode.ParentID))
 					{
                         // linked!
                         img_key = img_key + "_2";
@@ -1375,7 +1375,7 @@ namespace ECMCommander.UI
                     bool canDelete = false;
                     // The archive root with ID 1 can be neither deleted, renamed nor opened for
                     // properties.
-                    if (tvExplorer.SelectedNode != null && !(SelectedNode.ID == 1))
+                    if (tvExplorer.SelectedNode != null && SelectedNode.ID != 1)
                     {
                         canDelete = true;
                         if (m_mode == ArchiveTreeMode.Clipboard)
@@ -1604,7 +1604,7 @@ namespace ECMCommander.UI
             // A node is a reference when its tree parent's ID differs from the ParentID the node
             // itself records.
             if (parentNode != null && (parentNode.Tag is ELORepositoryNode) && 
-                (!(((ELORepositoryNode)parentNode.Tag).ID == repNode.ParentID)))
+                (((ELORepositoryNode)parentNode.Tag).ID != repNode.ParentID))
             {    
                 isReference = true;
             }

@@ -67,10 +67,10 @@ namespace ECMCommander.UI
 
                 // The job is registered only if the server accepted the start; its first state is
                 // read right after so the job manager can track progress.
-                if (((EloixClient.IndexServer.IXServicePortIFAuth)((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer).cleanupStart(o))
+                if (((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer.cleanupStart(o))
                 {
                     ELOJobStateHolder stateholder = new ELOJobStateHolder();
-                    stateholder.State = ((EloixClient.IndexServer.IXServicePortIFAuth)((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer).cleanupState();
+                    stateholder.State = ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer.cleanupState();
                     stateholder.IsCleanup = true;
                     ELOJobManager.AddJob(stateholder);
                 }

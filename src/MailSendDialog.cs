@@ -14,7 +14,6 @@ using ECMCommander.Configuration;
 using ECMCommander.Interfaces;
 using Microsoft.Win32;
 using Sysworx.Runtime.InteropServices.MAPI;
-using Object = System.Object;
 
 using DevExpress.XtraTab;
 using DevExpress.XtraGrid.Views.Base;

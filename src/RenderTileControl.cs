@@ -40,7 +40,7 @@ namespace ECMCommander.UI
         // A host subscriber takes over completely; the web view dialog opens only when nobody is
         // listening.
         if (FlowsTriggerClicked != null) {
-          FlowsTriggerClicked((TileItem)ti, myFtc);
+          FlowsTriggerClicked(ti, myFtc);
         } else {
           using (var wv = WebView.Gen2.Gen2WebView.GetWindow(null, myFtc.Id, ti.Text)) {
             wv.ShowDialog();

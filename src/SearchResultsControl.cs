@@ -250,7 +250,7 @@ namespace ECMCommander.UI
                         try
                         {
                             terms = AppEngine.IXWrapperInterface.GetContextTerms(esfin_other,
-                            eslistname.ToString(), 100);
+                            eslistname, 100);
                         }
                         catch (Exception contextTermError) when (IsElasticUnavailable(contextTermError))
                         {
@@ -502,7 +502,7 @@ namespace ECMCommander.UI
                             // Mask lines of type 3004 are shown as date columns. Their raw key
                             // values are converted in gridView1_CustomUnboundColumnData with
                             // ELOTools.ConvertISODate.
-                            if ((int)line.Type == 3004)
+                            if (line.Type == 3004)
                                 gcol.UnboundType = UnboundColumnType.DateTime;
                             else
                                 gcol.UnboundType = UnboundColumnType.String;

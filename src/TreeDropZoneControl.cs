@@ -233,7 +233,7 @@ namespace ECMCommander.UI
 				if(ot == ObjectTypes.OutlookItem)
 				{
 					DataObjectEx dox = new DataObjectEx(e.Data);
-					MemoryStream[] memsp = (MemoryStream[])((OutlookDataObject)dox).GetData("FileContents");
+					MemoryStream[] memsp = (MemoryStream[])dox.GetData("FileContents");
 					// Every stream is disposed, including those not scanned, so the loop must not
 					// break early once an address is found.
 					for(int memspcounter = 0; memspcounter<memsp.Length;memspcounter++)

@@ -104,7 +104,7 @@ namespace ECMCommander.UI
                 m_txtName.Text = "";
                 if (value == null) return;
 
-                IXDiagram wf = (IXDiagram)value;
+                IXDiagram wf = value;
                 m_txtName.Text = wf.name;
                 if (wf.nodes != null)
                 {
@@ -138,7 +138,7 @@ namespace ECMCommander.UI
             }
 
             m_gridNodes.EndEdit();
-            IXDiagram wf = (IXDiagram)m_diagram;
+            IXDiagram wf = m_diagram;
             wf.name = name;
             foreach (DataGridViewRow row in m_gridNodes.Rows)
             {

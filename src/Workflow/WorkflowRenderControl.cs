@@ -45,7 +45,7 @@ namespace ECMCommander.UI.Workflow
             m_canvas.Height = 0;
             if (diagram == null) return;
 
-            WFDiagram wf = (WFDiagram)diagram;
+            WFDiagram wf = diagram;
             if (wf.nodes == null) return;
 
             Dictionary<int, Point> centers = new Dictionary<int, Point>();
