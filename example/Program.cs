@@ -138,9 +138,9 @@ namespace Example
 		{
 			foreach (ELORepositoryNode node in AppEngine.IXWrapperInterface.CollectChildList(parentId, "", true, true))
 			{
-				if (node.Type >= 254 && node.Status == 0 && (match == null || match(node)))
+				if (node.Type >= SordC.LBT_DOCUMENT && node.Status == 0 && (match == null || match(node)))
 					return node;
-				ELORepositoryNode doc = node.Type < 254 ? FirstDocument(node.ID.ToString(), match) : null;
+				ELORepositoryNode doc = node.Type < SordC.LBT_DOCUMENT ? FirstDocument(node.ID.ToString(), match) : null;
 				if (doc != null)
 					return doc;
 			}

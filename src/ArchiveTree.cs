@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using System.Collections;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
+using EloixClient.IndexServer;
 using System.Text;
 using Sysworx.Runtime.InteropServices.MAPI;
 using ECMCommander.Controls;
@@ -36,8 +37,8 @@ namespace ECMCommander.UI
 
                 // Types below 254 are folders and 254 or above are documents; the same threshold
                 // is used throughout this control.
-                bool xIsFolder = (x1.Type < 254);
-                bool yIsFolder = (y1.Type < 254);
+                bool xIsFolder = (x1.Type < SordC.LBT_DOCUMENT);
+                bool yIsFolder = (y1.Type < SordC.LBT_DOCUMENT);
 
                 // Folders sort before documents; within each group 0 is returned, so the sorter
                 // imposes no order among equals.
@@ -114,8 +115,8 @@ namespace ECMCommander.UI
 			{
 				cmTVRename.Enabled = (node.ID != 1);
 				cmTVDelete.Enabled = cmTVRename.Enabled;
-                cmTVNewStructureElement.Enabled = node.Type < 254;
-                cmTVNew.Enabled = node.Type < 254;
+                cmTVNewStructureElement.Enabled = node.Type < SordC.LBT_DOCUMENT;
+                cmTVNew.Enabled = node.Type < SordC.LBT_DOCUMENT;
 			}
 		}
 
@@ -166,7 +167,7 @@ namespace ECMCommander.UI
                 }
             }
 		
-			if (repNode.Type >= 254)
+			if (repNode.Type >= SordC.LBT_DOCUMENT)
 			{
 				// Document types above the highest icon index in icons[1] fall back to that index,
 				// so every type maps to an existing "TypeN" key.
@@ -185,7 +186,7 @@ namespace ECMCommander.UI
                 name = Convert.ToString(repNode.Keys["ELO_FNAME"]);
 
                 // check, if an extension-specific file-icon is available in ImageList
-                if ((img == 254) && (!Utils.IsEmptyString(name)))
+                if ((img == SordC.LBT_DOCUMENT) && (!Utils.IsEmptyString(name)))
                 {
                     string ext = Path.GetExtension(name).Replace(".", "").ToUpper();
                     string img_key_ext = "Type" + ext;
@@ -413,7 +414,7 @@ namespace ECMCommander.UI
                         {
                             // FilterMask restricts only documents to one mask; folders are always
                             // kept so the user can still navigate.
-                            if (node_.Type >= 254 && node_.MaskID != m_filterMask)
+                            if (node_.Type >= SordC.LBT_DOCUMENT && node_.MaskID != m_filterMask)
                                 continue;
                         }
 
@@ -562,7 +563,7 @@ namespace ECMCommander.UI
             // double click on a document
             if (e.Node.Tag is ELORepositoryNode)
             {
-                if (((ELORepositoryNode)e.Node.Tag).Type >= 254)
+                if (((ELORepositoryNode)e.Node.Tag).Type >= SordC.LBT_DOCUMENT)
                 {
                     if (NodeDoubleClick != null)
                         NodeDoubleClick(this, (ELORepositoryNode)e.Node.Tag);
@@ -910,7 +911,7 @@ namespace ECMCommander.UI
 
             if (types != ObjectTypes.None)
             {
-                if (repNode.Type >= 254)
+                if (repNode.Type >= SordC.LBT_DOCUMENT)
                 {
                     e.Effect = DragDropEffects.None;
                 }
@@ -935,7 +936,7 @@ namespace ECMCommander.UI
                 else
                     e.Effect = DragDropEffects.Move;
 
-                if (repNode.Type >= 254)
+                if (repNode.Type >= SordC.LBT_DOCUMENT)
                 {
                     e.Effect = DragDropEffects.None;
                     return;
@@ -959,7 +960,7 @@ namespace ECMCommander.UI
                 e.Data.GetDataPresent(typeof(IPostboxEntry[])))
             {
                 // do not allow drop on documents
-                if (repNode.Type < 254)
+                if (repNode.Type < SordC.LBT_DOCUMENT)
                 {
                     e.Effect = e.AllowedEffect;
                     tvExplorer.SelectedNode = tnode;
@@ -1152,7 +1153,7 @@ namespace ECMCommander.UI
         protected virtual void OnNewFolder()
         {
             ELORepositoryNode repNode = (ELORepositoryNode)tvExplorer.SelectedNode.Tag;
-            if (repNode.Type < 254)
+            if (repNode.Type < SordC.LBT_DOCUMENT)
             {
                 string name = Utils.PromptText("Geben Sie den Namen des Elements ein", "Texteingabe", "<Strukturelement>");
                 if (name != null && name != string.Empty)
@@ -1213,7 +1214,7 @@ namespace ECMCommander.UI
                             ELORepositoryNode repNode = (ELORepositoryNode)node.Tag;
                             // The path stops at type 9999 or 0 nodes so the archive name itself is
                             // not part of ArcPath.
-                            if (repNode.Type == 9999 || repNode.Type == 0)
+                            if (repNode.Type == SordC.TYPE_ARCHIVE || repNode.Type == 0)
                                 break;
                         }
 
@@ -1392,7 +1393,7 @@ namespace ECMCommander.UI
                         act = act | ExplorerActions.Properties;
                     }
 
-                    if (SelectedNode.Type < 254) // folder
+                    if (SelectedNode.Type < SordC.LBT_DOCUMENT) // folder
                     {
                         act = act | ExplorerActions.Create;
                         act = act | ExplorerActions.NewFolder;
@@ -1571,7 +1572,7 @@ namespace ECMCommander.UI
 							next = tn;
 
 							// expand element
-							if (node.Type < 254 && !next.IsExpanded && i != pathElements.GetUpperBound(0))
+							if (node.Type < SordC.LBT_DOCUMENT && !next.IsExpanded && i != pathElements.GetUpperBound(0))
 							{
                                 // The children are loaded before Expand so the next path element
                                 // can be found in foundNode.Nodes straight away.

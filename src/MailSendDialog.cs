@@ -511,7 +511,7 @@ namespace ECMCommander.UI
 					// Node types below 254 use the folder URL base when one is configured;
 					// otherwise DocUrlBase is used. The object id is appended directly, so the
 					// base must end with the separator the link format needs.
-					if (node.Type<254 && !string.IsNullOrEmpty(DocUrlBaseFolder)) urlBase=DocUrlBaseFolder;
+					if (node.Type<EloixClient.IndexServer.SordC.LBT_DOCUMENT && !string.IsNullOrEmpty(DocUrlBaseFolder)) urlBase=DocUrlBaseFolder;
 					string url=urlBase + oid;
                     // The "{arcname}" placeholder is substituted in any case.
                     if (url.ToLower().Contains("{arcname}")) url=System.Text.RegularExpressions.Regex.Replace(url,@"\{arcname\}",m => arcName,System.Text.RegularExpressions.RegexOptions.IgnoreCase);

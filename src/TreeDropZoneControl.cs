@@ -8,6 +8,7 @@ using System.Windows.Forms;
 
 using Sysworx.Forms;
 using Sysworx.Runtime.InteropServices.MAPI;
+using EloixClient.IndexServer;
 using ECMCommander.Interfaces;
 
 using iwantedue.Windows.Forms;
@@ -320,7 +321,7 @@ namespace ECMCommander.UI
 		{
 			// Only nodes with type 254 or higher open in the browser; lower types are ignored on
 			// double click.
-			if(repNode!=null && repNode.Type>=254)
+			if(repNode!=null && repNode.Type>=SordC.LBT_DOCUMENT)
 			{
 				Sysworx.Runtime.Wrappers.ELOIndexServerBS.Configuration.IELOIXConfig config = AppEngine.IXWrapperInterface.Config;
 				if(!string.IsNullOrEmpty(config.DocServerURL))

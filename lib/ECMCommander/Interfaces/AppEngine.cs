@@ -3,12 +3,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
+using EloixClient.IndexServer;
 
 namespace ECMCommander.Interfaces
 {
     public static class AppEngine
     {
-        private const int RootTypeID = 9999;
+        private const int RootTypeID = SordC.TYPE_ARCHIVE;
 
         private static IELOIXWrapper s_ixWrapper;
         private static ImageList s_treeViewImages;
@@ -72,7 +73,7 @@ namespace ECMCommander.Interfaces
             Image blank = new Bitmap(16, 16);
             Image rootIcon = null;
             int maxFolder = 0;
-            int maxDocument = 254;
+            int maxDocument = SordC.LBT_DOCUMENT;
             foreach (ELOSordType t in types)
             {
                 Image icon = t.Icon ?? blank;
@@ -84,7 +85,7 @@ namespace ECMCommander.Interfaces
                 for (int i = 0; i < 3; i++)
                     images.Images.Add("Type" + t.ID + "_" + i, icon);
 
-                if (t.ID < 254)
+                if (t.ID < SordC.LBT_DOCUMENT)
                 {
                     maxFolder = Math.Max(maxFolder, t.ID);
                     if (rootIcon == null)
