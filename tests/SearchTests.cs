@@ -268,7 +268,7 @@ namespace Tests
 		[InlineData(".xlsx")]
 		public void TheResultsExportToTheChosenFile(string ext)
 		{
-			string file = Path.Combine(Path.GetTempPath(), "t3export" + ext);
+			string file = Path.Combine(Path.GetTempPath(), "searchexport" + ext);
 			File.Delete(file);
 			using (Form host = new Form())
 			{

@@ -123,7 +123,7 @@ namespace Tests
 		[Fact]
 		public void ShellExecuteStartsTheFile()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "t3shell");
+			string dir = Path.Combine(Path.GetTempPath(), "shellopen");
 			Directory.CreateDirectory(dir);
 			string script = Path.Combine(dir, "run.sh");
 			string marker = Path.Combine(dir, "ran");

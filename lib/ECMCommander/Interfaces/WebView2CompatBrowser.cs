@@ -1,4 +1,4 @@
-// The WebView2 renderer is not rebuilt: System.Windows.Forms.WebBrowser renders instead, and its Navigate and DocumentText are what MailSendDialog calls.
+// The WebView2 renderer can't be had here: System.Windows.Forms.WebBrowser renders instead, and its Navigate and DocumentText are what MailSendDialog calls.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraRichEdit;
