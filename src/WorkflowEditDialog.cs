@@ -7,7 +7,6 @@ using EloixClient.IndexServer;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS;
 using Sysworx.Runtime.Wrappers.ELOIndexServerBS.Objects;
 using ECMCommander.Interfaces;
-using IXDiagram = EloixClient.IndexServer.WFDiagram;
 
 namespace ECMCommander.UI
 {
@@ -104,11 +103,10 @@ namespace ECMCommander.UI
                 m_txtName.Text = "";
                 if (value == null) return;
 
-                IXDiagram wf = value;
-                m_txtName.Text = wf.name;
-                if (wf.nodes != null)
+                m_txtName.Text = value.name;
+                if (value.nodes != null)
                 {
-                    foreach (WFNode node in wf.nodes)
+                    foreach (WFNode node in value.nodes)
                     {
                         int i = m_gridNodes.Rows.Add(node.name, node.userName);
                         m_gridNodes.Rows[i].Tag = node;
@@ -138,8 +136,7 @@ namespace ECMCommander.UI
             }
 
             m_gridNodes.EndEdit();
-            IXDiagram wf = m_diagram;
-            wf.name = name;
+            m_diagram.name = name;
             foreach (DataGridViewRow row in m_gridNodes.Rows)
             {
                 WFNode node = (WFNode)row.Tag;
@@ -149,7 +146,7 @@ namespace ECMCommander.UI
 
             try
             {
-                ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer.checkinWorkFlow(wf);
+                ((ELOIXWrapper)AppEngine.IXWrapperInterface).IndexServer.checkinWorkFlow(m_diagram);
                 DialogResult = DialogResult.OK;
             }
             catch (Exception ex)

@@ -178,19 +178,17 @@ namespace ECMCommander.UI
             {
                 if (wf != null)
                 {
-                    WFDiagram diagram = wf;
-
                     // Lean diagrams from the list carry no matrix or associations, so the full
                     // diagram is fetched before drawing. In template mode the type is forced to
                     // Template because the listed entry's own type is not used for the lookup.
-                    if (diagram.matrix == null || diagram.matrix.assocs == null)
+                    if (wf.matrix == null || wf.matrix.assocs == null)
                     {
                         WorkflowType type = wf.Type;
                         if (m_templateEditor)
                         {
                             type = WorkflowType.Template;
                         }
-                        wf = ixWrapper.GetWorkflowDiagram(diagram.guid, type);
+                        wf = ixWrapper.GetWorkflowDiagram(wf.guid, type);
                     }
                 }
                 // Runs with a null wf as well, which passes null to the render control when

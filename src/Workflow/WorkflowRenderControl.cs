@@ -45,12 +45,11 @@ namespace ECMCommander.UI.Workflow
             m_canvas.Height = 0;
             if (diagram == null) return;
 
-            WFDiagram wf = diagram;
-            if (wf.nodes == null) return;
+            if (diagram.nodes == null) return;
 
             Dictionary<int, Point> centers = new Dictionary<int, Point>();
             double maxX = 0, maxY = 0;
-            foreach (WFNode node in wf.nodes)
+            foreach (WFNode node in diagram.nodes)
             {
                 centers[node.id] = new Point(node.posX + NodeWidth / 2, node.posY + NodeHeight / 2);
                 maxX = Math.Max(maxX, node.posX + NodeWidth);
@@ -58,9 +57,9 @@ namespace ECMCommander.UI.Workflow
             }
 
             // Lines first, so the boxes lie on top of them.
-            if (wf.matrix != null && wf.matrix.assocs != null)
+            if (diagram.matrix != null && diagram.matrix.assocs != null)
             {
-                foreach (WFNodeAssoc assoc in wf.matrix.assocs)
+                foreach (WFNodeAssoc assoc in diagram.matrix.assocs)
                 {
                     Point from, to;
                     if (!centers.TryGetValue(assoc.nodeFrom, out from) || !centers.TryGetValue(assoc.nodeTo, out to)) continue;
@@ -68,7 +67,7 @@ namespace ECMCommander.UI.Workflow
                 }
             }
 
-            foreach (WFNode node in wf.nodes)
+            foreach (WFNode node in diagram.nodes)
             {
                 drawNode(node);
             }
